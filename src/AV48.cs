@@ -1,0 +1,2 @@
+public class AV48 : Gun {
+}

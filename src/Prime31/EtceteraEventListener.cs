@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Prime31
+{
+    /// <summary>
+    /// Empty component that adds no behaviour when attached.
+    /// </summary>
+    public class EtceteraEventListener : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class S2000 : Gun
+{
+}
