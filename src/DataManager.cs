@@ -193,7 +193,7 @@ public class DataManager : Singleton<DataManager>
     public void InitOptionData(OptionSetting type)
     {
         // All resets every group; each other value resets only its own group.
-        if (type == OptionSetting.Touch || type == OptionSetting.All)
+        if (type == OptionSetting.Control || type == OptionSetting.All)
         {
             gameOption.sensitivity = 0.7f;
             gameOption.autoFire = true;

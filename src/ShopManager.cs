@@ -1370,11 +1370,11 @@ public class ShopManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// UpdateMountType.None refreshes every slot. Each slot holds at most one child, which is
+	/// UpdateMountType.All refreshes every slot. Each slot holds at most one child, which is
 	/// destroyed before the new model is added.
 	/// </summary>
 	private void UpdateMountPreview(UpdateMountType type) {
-		if(type == UpdateMountType.None || type == UpdateMountType.Head) {
+		if(type == UpdateMountType.All || type == UpdateMountType.Head) {
 			if(previewItemHead != 0) {
 				DefineItem item = DBTableManager.Instance.defineItem[previewItemHead];
 				
@@ -1397,7 +1397,7 @@ public class ShopManager : MonoBehaviour {
 			}
 		}
 		
-		if(type == UpdateMountType.None || type == UpdateMountType.Face) {
+		if(type == UpdateMountType.All || type == UpdateMountType.Face) {
 			if(previewItemFace != 0) {
 				DefineItem item = DBTableManager.Instance.defineItem[previewItemFace];
 				
@@ -1420,7 +1420,7 @@ public class ShopManager : MonoBehaviour {
 			}
 		}
 		
-		if(type == UpdateMountType.None || type == UpdateMountType.Back) {
+		if(type == UpdateMountType.All || type == UpdateMountType.Back) {
 			if(previewItemBack != 0) {
 				DefineItem item = DBTableManager.Instance.defineItem[previewItemBack];
 				
@@ -1443,7 +1443,7 @@ public class ShopManager : MonoBehaviour {
 			}
 		}
 		
-		if(type == UpdateMountType.None || type == UpdateMountType.Foot) {
+		if(type == UpdateMountType.All || type == UpdateMountType.Foot) {
 			if(previewItemFoot != 0) {
 				DefineItem item = DBTableManager.Instance.defineItem[previewItemFoot];
 				
@@ -1478,7 +1478,7 @@ public class ShopManager : MonoBehaviour {
 			}
 		}
 
-		if(type == UpdateMountType.None || type == UpdateMountType.Skin) {
+		if(type == UpdateMountType.All || type == UpdateMountType.Skin) {
 			if(previewItemSkin != 0) {
 				DefineItem item = DBTableManager.Instance.defineItem[previewItemSkin];
 				

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-namespace UnityQuickSheet
-{
     /// <summary>
     /// Inherit from this base class to create a singleton.
     /// e.g. public class MyClassName : Singleton<MyClassName> {}
@@ -39,5 +37,15 @@ namespace UnityQuickSheet
                 return instance;
             }
         }
+
+        /// <summary>
+        /// Called by the boot (SimpleInitialize) before the manager is used; managers load their data here.
+        /// </summary>
+        public virtual void Initialize()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+        }
     }
-}

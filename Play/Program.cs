@@ -1,0 +1,89 @@
+// The start: registers the scene table, loads the entry scene and runs frames, reading typed commands
+// from standard input (see README). It does Unity's part (scenes, frames, input) and nothing of the game's.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+	const float Frame = 0.05f;
+
+	static void Main()
+	{
+		Scenes.Register();
+		Engine.LoadNow(Scenes.Entry);
+		string line;
+		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Run(line); }
+			catch (Exception e) { Console.WriteLine("! " + e.Message); }
+		}
+		if (!Application.quitRequested) Application.Quit();
+	}
+
+	static void Run(string line)
+	{
+		string[] w = line.Split(' ');
+		string rest = w.Length > 1 ? line.Substring(w[0].Length + 1) : "";
+		switch (w[0])
+		{
+			case "wait": Engine.Run(float.Parse(w[1]), Frame); break;
+			case "show": Show(); break;
+			case "quit": Application.Quit(); break;
+			case "click": Named(w[1]).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Engine.Step(Frame); break;
+			case "press":
+				Named(w[1]).SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Engine.Step(Frame);
+				Named(w[1]).SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				Engine.Step(Frame);
+				break;
+			case "input": Named(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? rest.Substring(w[1].Length + 1) : ""; break;
+			case "call": Call(w[1], w[2], w.Skip(3).ToArray()); Engine.Step(Frame); break;
+			case "aim": Engine.AimTarget = w.Length > 1 ? Named(w[1]) : null; Engine.AimTag = w.Length > 2 ? w[2] : null; break;
+			case "enter": Engine.Enter(Named(w[1])); Engine.Step(Frame); break;
+			case "key": Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Step(Frame); break;
+			case "answer": EtceteraAndroid.Answer(rest); Engine.Step(Frame); break;
+			case "keyboard": TouchScreenKeyboard.Type(rest); Engine.Step(Frame); break;
+			default: Console.WriteLine("! unknown command"); break;
+		}
+	}
+
+	/// <summary>The active object of that name, or else an inactive one in the scene.</summary>
+	static GameObject Named(string name)
+	{
+		GameObject g = GameObject.Find(name) ?? Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(x => x.name == name);
+		if (g == null) throw new ArgumentException("no object " + name);
+		return g;
+	}
+
+	static void Show()
+	{
+		foreach (UIPanel p in UnityEngine.Object.FindObjectsOfType<UIPanel>()) Console.WriteLine("panel " + p.name);
+		foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (g.name.StartsWith("Panel") || g.name.StartsWith("Popup")) Console.WriteLine("panel " + g.name);
+		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())
+			if (!string.IsNullOrEmpty(l.text)) Console.WriteLine("label " + l.name + ": " + l.text);
+	}
+
+	static void Call(string typeName, string method, string[] args)
+	{
+		Type type = Engine.TypeByName(typeName);
+		UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type);
+		if (target == null) throw new ArgumentException("no live " + typeName);
+		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+			.First(x => x.Name == method && x.GetParameters().Length == args.Length);
+		object[] values = m.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray();
+		m.Invoke(m.IsStatic ? null : target, values);
+	}
+
+	static object Arg(Type type, string text)
+	{
+		if (type == typeof(GameObject)) return Named(text);
+		if (typeof(Component).IsAssignableFrom(type)) return Named(text).GetComponent(type);
+		return Engine.Convert(type, text);
+	}
+}
