@@ -154,7 +154,7 @@ public void UpdateUserName()
 
 		// The table is indexed by the current rank, and its needExp is the exp needed to leave
 		// that rank.
-		refRankInfo = DBTableManager.Instance.refRankTable[(int)curRank];
+		refRankInfo = DBTableManager.Instance.refRankTable[(byte)curRank];
 
 		if ((int)exp < refRankInfo.needExp) {
 			// The divisor is cast to float so the bar does not collapse to 0, e.g. 30 of 120 exp

@@ -27,8 +27,7 @@ public static class GoogleIAB
 	public static void purchaseProduct(string sku)
 	{
 		Debug.Log("Google billing: purchase " + sku + (Paid ? " paid" : " cancelled"));
-		if (Paid) GoogleIABManager.Raise(GoogleIABManager.purchaseSucceededEvent, new GooglePurchase { productId = sku });
-		else if (GoogleIABManager.purchaseFailedEvent != null) GoogleIABManager.purchaseFailedEvent("User canceled", 1);
+		GoogleIABManager.Raise(sku);
 	}
 }
 
@@ -39,6 +38,13 @@ public class GooglePurchase
 
 public static class GoogleIABManager
 {
-	public static Action<GooglePurchase> purchaseSucceededEvent;
-	public static Action<string, int> purchaseFailedEvent;
+	public static event Action<GooglePurchase> purchaseSucceededEvent;
+	/// <summary>Message and store response code (1: cancelled by the user).</summary>
+	public static event Action<string, int> purchaseFailedEvent;
+
+	internal static void Raise(string sku)
+	{
+		if (GoogleIAB.Paid) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(new GooglePurchase { productId = sku }); }
+		else if (purchaseFailedEvent != null) purchaseFailedEvent("User canceled", 1);
+	}
 }

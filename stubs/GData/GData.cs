@@ -1,6 +1,5 @@
 // Stand-in for the GDataDB2 spreadsheet client and the Google Data client types its interfaces name
 // (no spreadsheet server here): a database is never found, so nothing is found in it.
-using System.Collections.Generic;
 
 namespace Google.GData.Client
 {

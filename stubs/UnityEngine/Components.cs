@@ -27,7 +27,15 @@ namespace UnityEngine
 		public void SetColor(string n, Color c) { color = c; }
 		public void SetFloat(string n, float v) { }
 	}
-	public class Mesh : Object { }
+	public class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+		public int[] triangles = new int[0];
+		public Vector2[] uv = new Vector2[0];
+		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
+		public void Optimize() { }
+		public void RecalculateNormals() { }
+	}
 	public class AudioClip : Object { public float length { get; set; } }
 	public class Font : Object { }
 
@@ -82,6 +90,7 @@ namespace UnityEngine
 	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
 	public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; }
 	public class MeshCollider : Collider { }
+	public class Collider2D : Behaviour { }
 	public struct Bounds
 	{
 		public Vector3 center, size;
@@ -117,6 +126,7 @@ namespace UnityEngine
 		public void AddForce(Vector3 f, ForceMode mode) { velocity += f / mass; }
 		public void AddExplosionForce(float force, Vector3 pos, float radius) { }
 		public void MovePosition(Vector3 p) { transform.position = p; }
+		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
 	}
 
 	public struct Ray
@@ -286,6 +296,7 @@ namespace UnityEngine
 		public void Clear() { }
 		public void Emit(int count) { }
 		public bool IsAlive() { return isPlaying; }
+		public bool IsAlive(bool withChildren) { return isPlaying; }
 	}
 
 	/// <summary>Walks straight to its destination at its speed each frame; no navmesh.</summary>

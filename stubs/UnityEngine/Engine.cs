@@ -448,7 +448,7 @@ namespace UnityEngine
 			{
 				int n = int.Parse(text.Substring(1, text.Length - 2));
 				Array a = Array.CreateInstance(type.GetElementType(), n);
-				for (int i = 0; i < n; i++) a.SetValue(Serializer.PlaceholderFor(type.GetElementType(), type.GetElementType().Name + i, owner, null, 0), i);
+				for (int i = 0; i < n; i++) a.SetValue(Serializer.PlaceholderFor(type.GetElementType(), type.GetElementType().Name + i, owner.transform, null, 0), i);
 				return a;
 			}
 			if (type.IsArray)

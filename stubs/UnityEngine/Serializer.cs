@@ -114,15 +114,30 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Placeholders(Component c, List<Component> declared, int depth)
 		{
-			if (depth > 3 || !Object.Alive(c)) return;
-			foreach (FieldInfo f in Fields(c.GetType()))
+			if (Object.Alive(c)) Placeholders(c, c.transform, declared, depth);
+		}
+
+		/// <summary>Also reaches into [Serializable] members; their placeholders sit under an object named after the member.</summary>
+		static void Placeholders(object target, Transform parent, List<Component> declared, int depth)
+		{
+			if (depth > 3) return;
+			foreach (FieldInfo f in Fields(target.GetType()))
 			{
-				if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) as Object != null) continue;
-				f.SetValue(c, PlaceholderFor(f.FieldType, f.Name, c, declared, depth));
+				object v = f.GetValue(target);
+				if (typeof(Object).IsAssignableFrom(f.FieldType))
+				{
+					if (v as Object == null) f.SetValue(target, PlaceholderFor(f.FieldType, f.Name, parent, declared, depth));
+				}
+				else if (v != null && PlainClass(f.FieldType))
+				{
+					Transform group = parent.Find(f.Name);
+					if (group == null) group = Engine.Placeholder(f.Name, typeof(GameObject), parent).transform;
+					Placeholders(v, group, declared, depth + 1);
+				}
 			}
 		}
 
-		internal static Object PlaceholderFor(Type type, string name, Component owner, List<Component> declared, int depth)
+		internal static Object PlaceholderFor(Type type, string name, Transform parent, List<Component> declared, int depth)
 		{
 			if (declared != null && typeof(Component).IsAssignableFrom(type))
 			{
@@ -132,7 +147,7 @@ namespace UnityEngine
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract || type.IsInterface) return null;
-				GameObject g = Engine.Placeholder(name, type, owner.transform);
+				GameObject g = Engine.Placeholder(name, type, parent);
 				if (type == typeof(GameObject)) return g;
 				Component made = g.GetComponent(type);
 				foreach (Component x in g.components.ToArray()) if (!(x is Transform)) Placeholders(x, declared, depth + 1);

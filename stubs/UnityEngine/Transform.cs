@@ -122,3 +122,8 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform { }
 }
+
+namespace UnityEngine.UI
+{
+	// Unity's uGUI namespace: the game imports it but uses NGUI's widgets.
+}

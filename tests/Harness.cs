@@ -1,0 +1,57 @@
+// Boots the game's scene table through the same frame loop as Play, with a fresh save folder and the
+// CDN folder of this repository; tests then call the handlers a button would.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	protected static readonly string CdnPath = FindCdn();
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+		Environment.SetEnvironmentVariable("CDN_PATH", CdnPath);
+		Environment.SetEnvironmentVariable("DEVICE_PACKAGES", null);
+		Scenes.Register();
+		Restart();
+	}
+
+	static string FindCdn()
+	{
+		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+			if (Directory.Exists(Path.Combine(d.FullName, "stubs", "cdn"))) return Path.Combine(d.FullName, "stubs", "cdn");
+		throw new DirectoryNotFoundException("stubs/cdn");
+	}
+
+	/// <summary>A fresh process: nothing alive, saved prefs read again from the save folder.</summary>
+	protected static void Restart()
+	{
+		Engine.Reset();
+		PhotonNetwork.Reset();
+	}
+
+	/// <summary>Starts the game from the entry scene and runs frames for the given seconds.</summary>
+	protected static void Boot(float seconds = 12f)
+	{
+		Engine.LoadNow(Scenes.Entry);
+		Engine.Run(seconds);
+	}
+
+	/// <summary>Quits as the player would (prefs are written) and starts a fresh process.</summary>
+	protected static void Quit()
+	{
+		Application.Quit();
+		Restart();
+	}
+
+	public void Dispose()
+	{
+		Restart();
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
+}
