@@ -2,7 +2,7 @@
 // a job needs (format: see Engine.Build). Scenes and prefabs themselves are not part of the project.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>The entry scene: its root carries SimpleInitialize.</summary>
 	public const string Entry = "Init";
@@ -25,9 +25,17 @@ _Loader: SimpleLoader
 ";
 		Engine.Scenes["BlockScene"] = @"
 ";
-		Engine.Scenes["GameMain"] = @"
-";
 		Engine.Scenes["Tutorial"] = @"
 ";
+		RegisterMenu();
+		RegisterStages();
+		RegisterMulti();
+		RegisterOther();
 	}
+
+	// Each area's scenes stand in a file of their own (Scenes.*.cs).
+	static partial void RegisterMenu();
+	static partial void RegisterStages();
+	static partial void RegisterMulti();
+	static partial void RegisterOther();
 }

@@ -5,17 +5,6 @@ using Xunit;
 
 public class BootTests : GameTest
 {
-	/// <summary>A first start, then a saved game with the edit applied, then a fresh process.</summary>
-	void SaveGame(Action<DataManager> edit)
-	{
-		Boot();
-		DataManager data = Singleton<DataManager>.Instance;
-		data.startMode = false;
-		edit(data);
-		data.SaveData();
-		Quit();
-	}
-
 	static SimpleLoader Loader { get { return UnityEngine.Object.FindObjectOfType<SimpleLoader>(); } }
 
 	[Fact]

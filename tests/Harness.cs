@@ -42,6 +42,17 @@ public abstract class GameTest : IDisposable
 		Engine.Run(seconds);
 	}
 
+	/// <summary>A first start, then a saved game with the edit applied, then a fresh process.</summary>
+	protected static void SaveGame(Action<DataManager> edit)
+	{
+		Boot();
+		DataManager data = Singleton<DataManager>.Instance;
+		data.startMode = false;
+		edit(data);
+		data.SaveData();
+		Quit();
+	}
+
 	/// <summary>Quits as the player would (prefs are written) and starts a fresh process.</summary>
 	protected static void Quit()
 	{

@@ -72,6 +72,7 @@ namespace UnityEngine
 			c.go = g;
 			g.components.Add(c);
 			Serializer.Fill(c);
+			if (g.placeholder) Serializer.Placeholders(c, null, 1);
 			if (building != null) building.Add(c);
 			else if (run && g.activeInHierarchy) Wake(c);
 			return c;

@@ -148,7 +148,8 @@ namespace UnityEngine
 			{
 				if (type.IsAbstract || type.IsInterface) return null;
 				GameObject g = Engine.Placeholder(name, type, parent);
-				if (type == typeof(GameObject)) return g;
+				// A GameObject field mostly holds a panel or popup that code shows when needed.
+				if (type == typeof(GameObject)) { g.activeSelfValue = false; return g; }
 				Component made = g.GetComponent(type);
 				foreach (Component x in g.components.ToArray()) if (!(x is Transform)) Placeholders(x, declared, depth + 1);
 				return made;
