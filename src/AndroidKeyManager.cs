@@ -7,7 +7,7 @@ public class AndroidKeyManager : Singleton<AndroidKeyManager>
 
     protected override void OnDestroy()
     {
-        for (int i = 0; i < buttons.Count; ++i )
+        for (int i = buttons.Count - 1; i >= 0; --i )
         {
             buttons[i].gameObject.SetActive(false);
         }

@@ -45,7 +45,7 @@ public class FPSController : MonoBehaviour
 	private bool isFiring = false;
 	public bool reload = false;
 	public Transform kickGO1;
-	public GameObject kickGO2;
+	public Transform kickGO2;
 	public Texture2D crosshairFirstModeHorizontal;
 	public Texture2D crosshairFirstModeVertical;
 	private float baseInaccuracy;
@@ -588,6 +588,6 @@ public class FPSController : MonoBehaviour
 		// Pitches the view up by KickUpside and yaws it randomly within ±KickSideways. The second
 		// transform is pushed along z by 20% of the upward kick.
 		kickGO1.localRotation = Quaternion.Euler(kickGO1.localRotation.eulerAngles - new Vector3(currentWeapon.KickUpside, UnityEngine.Random.Range(-currentWeapon.KickSideways, currentWeapon.KickSideways), 0));
-		kickGO2.transform.localPosition = new Vector3(0, 0, kickGO2.transform.localPosition.z + (currentWeapon.KickUpside * 0.2f));
+		kickGO2.localPosition = new Vector3(0, 0, kickGO2.localPosition.z + (currentWeapon.KickUpside * 0.2f));
 	}
 }

@@ -417,7 +417,7 @@ public class GameManager : Singleton<GameManager>
         // scene returns to the lobby before any initialisation runs.
         if (!PhotonNetwork.connected && !PhotonNetwork.offlineMode)
         {
-            Application.LoadLevel("Multiplay_Lobby");
+            Application.LoadLevel("MultiPlay_Lobby");
             return;
         }
 
@@ -1665,15 +1665,15 @@ public class GameManager : Singleton<GameManager>
             }
 
             // Player coin + score calc.
-            Vector2 playerReward = panelMultiPlayLeaderBoard.leaderBoard.PlayerRewardCalc(
+            Vector4 playerReward = panelMultiPlayLeaderBoard.leaderBoard.PlayerRewardCalc(
                                                                                         playerScore,
                                                                                         gameMode,
                                                                                         PhotonNetwork.player,
                                                                                         playerRank);
 
             // Calc all mode. Only get playername.
-            Singleton<DataManager>.Instance.gameDataACT.gold += (int)playerReward[0];
-            Singleton<DataManager>.Instance.gameDataACT.exp += (int)playerReward[1];
+            Singleton<DataManager>.Instance.gameDataACT.gold += (int)playerReward.x + (int)playerReward.z;
+            Singleton<DataManager>.Instance.gameDataACT.exp += (int)playerReward.y + (int)playerReward.w;
 
             // Save
             Singleton<DataManager>.Instance.SaveData();
@@ -2063,8 +2063,8 @@ public class GameManager : Singleton<GameManager>
                 return;
             }
 
-            // With no stock, a grenade costs 150 gold. The throw is refused when gold is under 150
-            // while AutoGrenadeUse (default 1) is on.
+            // With no stock, a grenade costs 150 gold and is added to the stock the throw uses. The
+            // throw is refused when gold is under 150 while AutoGrenadeUse (default 1) is on.
             if (amount <= 0)
             {
                 if ((int)Singleton<DataManager>.Instance.gameDataACT.gold < 150 && PlayerPrefs.GetInt("AutoGrenadeUse", 1) == 1)
@@ -2074,6 +2074,7 @@ public class GameManager : Singleton<GameManager>
                 else
                 {
                     Singleton<DataManager>.Instance.gameDataACT.gold -= 150;
+                    Singleton<DataManager>.Instance.gameData.userInventory.bomb[0].amount += 1;
                 }
             }
 
@@ -2108,6 +2109,7 @@ public class GameManager : Singleton<GameManager>
                 else
                 {
                     Singleton<DataManager>.Instance.gameDataACT.gold -= 100;
+                    Singleton<DataManager>.Instance.gameData.userInventory.medical[0].amount += 1;
                 }
             }
 
@@ -2682,7 +2684,7 @@ public class GameManager : Singleton<GameManager>
         controller.enabled = false;
 
         // The kick camera is disabled so only the player camera renders the death view.
-        GameObject killGO2 = controller.kickGO2;
+        GameObject killGO2 = controller.kickGO2.gameObject;
         Camera kickCam2 = killGO2.GetComponent<Camera>();
         kickCam2.enabled = false;
 

@@ -321,8 +321,8 @@ public class MultiPlayLobbyManager : MonoBehaviour
 		this.end_temp.transform.localScale = Vector3.one;
 		this.end_temp.transform.rotation = Quaternion.identity;
 		this.end_temp.SetActive(false);
-		this.gamemode_list.Add(0, "ThemeMode");
-		this.gamemode_list.Add(1, "EliteMode");
+		this.gamemode_list.Add(0, "EliteMode");
+		this.gamemode_list.Add(1, "ThemeMode");
 	}
 
 	public void RefreshGameModeDesc()
@@ -416,7 +416,7 @@ public class MultiPlayLobbyManager : MonoBehaviour
 		int num = this.nCurSelectGamemode;
 		if (num == -1)
 		{
-			num = UnityEngine.Random.Range(0, 1);
+			num = UnityEngine.Random.Range(0, 2);
 		}
 		return num;
 	}

@@ -393,9 +393,9 @@ public class ShopManager : MonoBehaviour {
 					DataManager.Instance.gameData.userInventory.bomb[item.slotNum-1].isHave = true;
 				}
 				
-				// Each purchase adds one to the owned count, but only while the count is at most
+				// Each purchase adds one to the owned count, but only while the count is below
 				// 255.
-				if(DataManager.Instance.gameData.userInventory.bomb[item.slotNum-1].amount <= 255) { 
+				if(DataManager.Instance.gameData.userInventory.bomb[item.slotNum-1].amount < 255) { 
 					DataManager.Instance.gameData.userInventory.bomb[item.slotNum-1].amount += 1;
 				}
 			} else if(item.partType == 206) {
@@ -404,7 +404,7 @@ public class ShopManager : MonoBehaviour {
 					DataManager.Instance.gameData.userInventory.medical[item.slotNum-1].isHave = true;
 				}
 				
-				if(DataManager.Instance.gameData.userInventory.medical[item.slotNum-1].amount <= 255) { 
+				if(DataManager.Instance.gameData.userInventory.medical[item.slotNum-1].amount < 255) { 
 					DataManager.Instance.gameData.userInventory.medical[item.slotNum-1].amount += 1;
 				}
 			}

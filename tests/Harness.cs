@@ -21,11 +21,10 @@ public abstract class GameTest : IDisposable
 		Restart();
 	}
 
-	static string FindCdn()
+	/// <summary>stubs/cdn of this repository, found from this file's own path.</summary>
+	static string FindCdn([System.Runtime.CompilerServices.CallerFilePath] string here = "")
 	{
-		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-			if (Directory.Exists(Path.Combine(d.FullName, "stubs", "cdn"))) return Path.Combine(d.FullName, "stubs", "cdn");
-		throw new DirectoryNotFoundException("stubs/cdn");
+		return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(here)), "stubs", "cdn");
 	}
 
 	/// <summary>A fresh process: nothing alive, saved prefs read again from the save folder.</summary>
