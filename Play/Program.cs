@@ -45,6 +45,7 @@ static class Program
 			case "call": Call(w[1], w[2], w.Skip(3).ToArray()); Engine.Step(Frame); break;
 			case "aim": Engine.AimTarget = w.Length > 1 ? Named(w[1]) : null; Engine.AimTag = w.Length > 2 ? w[2] : null; break;
 			case "enter": Engine.Enter(Named(w[1])); Engine.Step(Frame); break;
+			case "load": Engine.LoadNow(w[1]); Engine.Step(Frame); break;
 			case "key": Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Step(Frame); break;
 			case "answer": EtceteraAndroid.Answer(rest); Engine.Step(Frame); break;
 			case "keyboard": TouchScreenKeyboard.Type(rest); Engine.Step(Frame); break;
@@ -72,12 +73,14 @@ static class Program
 	static void Call(string typeName, string method, string[] args)
 	{
 		Type type = Engine.TypeByName(typeName);
-		UnityEngine.Object target = UnityEngine.Object.FindObjectOfType(type);
-		if (target == null) throw new ArgumentException("no live " + typeName);
 		MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
 			.First(x => x.Name == method && x.GetParameters().Length == args.Length);
+		UnityEngine.Object target = m.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type);
+		if (!m.IsStatic && target == null) throw new ArgumentException("no live " + typeName);
 		object[] values = m.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray();
-		m.Invoke(m.IsStatic ? null : target, values);
+		object r = m.Invoke(target, values);
+		if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (r != null && r.GetType().IsClass && !(r is string) && !(r is UnityEngine.Object)
+			? string.Join(", ", r.GetType().GetFields().Select(f => f.Name + "=" + f.GetValue(r))) : r ?? "null"));
 	}
 
 	static object Arg(Type type, string text)

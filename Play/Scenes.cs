@@ -15,15 +15,16 @@ public static partial class Scenes
 		Engine.Scenes["Init"] = @"
 _Manager: DBTableManager DataManager BGMManager AntiCheatManager GooglePlayManager AndroidKeyManager
   DataManager.productVersion = 100
+  DataManager.appVersion = 1.0.0
   DataManager.maxRank = 11
+  BGMManager.BGM_InGame = [8]
+  BGMManager.BGM_Multi = [1]
 _Initialize: SimpleInitialize
   SimpleInitialize.manager = _Manager
 ";
 		Engine.Scenes["LoadScene"] = @"
 _Loader: SimpleLoader
   SimpleLoader.dailyCDN = prefab DAILY_CDN
-";
-		Engine.Scenes["BlockScene"] = @"
 ";
 		Engine.Scenes["Tutorial"] = @"
 ";

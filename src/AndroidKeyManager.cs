@@ -15,6 +15,23 @@ public class AndroidKeyManager : Singleton<AndroidKeyManager>
         base.OnDestroy();
     }
 
+    void OnEnable()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent += OnAlertButtonClicked;
+    }
+
+    void OnDisable()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
+    }
+
+    // The exit prompt's "Yes" quits; "No" only closes it.
+    void OnAlertButtonClicked(string button)
+    {
+        if (button == "Yes")
+            Application.Quit();
+    }
+
     void Update()
     {
         // Escape is the Android back key. It is ignored entirely while startMode is set.

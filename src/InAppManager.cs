@@ -49,6 +49,118 @@ public class InAppManager : MonoBehaviour
         RequestInApp();
     }
 
+    void OnEnable()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent += OnAlertButtonClicked;
+        GoogleIABManager.billingSupportedEvent += OnBillingSupported;
+        GoogleIABManager.queryInventorySucceededEvent += OnQueryInventorySucceeded;
+        GoogleIABManager.purchaseSucceededEvent += OnPurchaseSucceeded;
+    }
+
+    void OnDisable()
+    {
+        EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
+        GoogleIABManager.billingSupportedEvent -= OnBillingSupported;
+        GoogleIABManager.queryInventorySucceededEvent -= OnQueryInventorySucceeded;
+        GoogleIABManager.purchaseSucceededEvent -= OnPurchaseSucceeded;
+    }
+
+    void OnBillingSupported()
+    {
+        GoogleIAB.queryInventory(new List<string>(Singleton<DBTableManager>.Instance.defineInAppListID.Keys).ToArray());
+    }
+
+    void OnQueryInventorySucceeded(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
+    {
+        Singleton<DBTableManager>.Instance.haveInAppList = true;
+    }
+
+    /// <summary>
+    /// Credits the bought row's gems, amount plus bonus times the cash multiplier; the starter pack
+    /// is a row too and is also marked as bought.
+    /// </summary>
+    void OnPurchaseSucceeded(GooglePurchase purchase)
+    {
+        DefineInAppList inApp;
+        if (!Singleton<DBTableManager>.Instance.defineInAppListID.TryGetValue(purchase.productId, out inApp))
+            return;
+
+        Singleton<DataManager>.Instance.gameDataACT.cash += (inApp.amount + inApp.bonus) * Singleton<DataManager>.Instance.m_multipleCash;
+        if (purchase.productId == "pixelstarterpack")
+            PlayerPrefs.SetInt("IsBuyStarterPack", 1);
+
+        Singleton<DataManager>.Instance.SaveData();
+        FindObjectOfType<MainManager>().UpdateUserWallet(MainManager.WalletType.Gem);
+    }
+
+    /// <summary>
+    /// The confirm dialog's "Buy" completes the purchase that PurchaseGold, PurchaseScroll or
+    /// PurchaseEvent marked: the product's price is paid in gold (buyType 1) or gems, then the gold
+    /// or scrolls are granted. Event tiers 1 to 3 buy the event items through MainManager. Any other
+    /// button does nothing here.
+    /// </summary>
+    void OnAlertButtonClicked(string button)
+    {
+        if (button != "Buy")
+            return;
+
+        DataManager data = Singleton<DataManager>.Instance;
+        MainManager main = FindObjectOfType<MainManager>();
+        if (data.purchaseType == 3)
+        {
+            main.m_eventItemtype_purchase = (EventItemType)(data.purchaseEventType - 1);
+            main.PurchaseEventItem();
+            return;
+        }
+
+        // The tier gives the identifier back: gold_1 to gold_6, scroll_1101 to 1103, scroll_1201 to 1203.
+        string id = "gold_" + data.purchaseGoldType;
+        List<int> list = Singleton<DBTableManager>.Instance.productGold;
+        if (data.purchaseType == 2)
+        {
+            id = "scroll_" + (data.purchaseScrollType <= 3 ? 1100 + data.purchaseScrollType : 1197 + data.purchaseScrollType);
+            list = Singleton<DBTableManager>.Instance.productScroll;
+        }
+
+        DefineProductList product = null;
+        for (int i = 0; i < list.Count; ++i)
+        {
+            if (Singleton<DBTableManager>.Instance.defineProductList[list[i]].productIdentifiers == id)
+                product = Singleton<DBTableManager>.Instance.defineProductList[list[i]];
+        }
+        if (product == null)
+            return;
+
+        if (product.buyType == 1)
+        {
+            if (data.gameDataACT.gold < product.buyPrice)
+            {
+                main.ShowPanelAlert(MainManager.AlertType.NotEnoughGold, "Alert_Title_Gold", "Alert_Msg_Gold");
+                return;
+            }
+            data.gameDataACT.gold -= product.buyPrice;
+        }
+        else
+        {
+            if (data.gameDataACT.cash < product.buyPrice)
+            {
+                main.ShowPanelAlert(MainManager.AlertType.NotEnoughGem, "Alert_Title_Gem", "Alert_Msg_Gem");
+                return;
+            }
+            data.gameDataACT.cash -= product.buyPrice;
+        }
+
+        if (data.purchaseType == 1)
+            data.gameDataACT.gold += product.amount;
+        else if (data.purchaseScrollType <= 3)
+            data.gameDataACT.upgradeScroll += product.amount;
+        else
+            data.gameDataACT.blessedUpgradeScroll += product.amount;
+
+        data.SaveData();
+        main.UpdateUserWallet(MainManager.WalletType.All);
+    }
+
 
 
     public void OnSelectTap(string buttonName)

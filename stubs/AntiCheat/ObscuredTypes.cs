@@ -80,7 +80,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			}
 		}
 		public static implicit operator ObscuredString(string value) { return value == null ? null : new ObscuredString(value); }
-		public static implicit operator string(ObscuredString value) { return value == null ? null : value.Value; }
+		public static implicit operator string(ObscuredString value) { return (object)value == null ? null : value.Value; }
 		public static bool operator ==(ObscuredString a, ObscuredString b) { return (string)a == (string)b; }
 		public static bool operator !=(ObscuredString a, ObscuredString b) { return (string)a != (string)b; }
 		public override bool Equals(object obj) { return obj is ObscuredString && this == (ObscuredString)obj; }

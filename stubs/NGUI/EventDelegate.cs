@@ -138,6 +138,43 @@ public class EventDelegate
 		try { Execute(list); } finally { current = previous; }
 	}
 
+	/// <summary>
+	/// A list as the inspector sets it, from a scene spec: <c>Target.Method(Arg, ...); ...</c>, where Target is a
+	/// component type (its first component in the scene) or an object (its MonoBehaviour with that method), and
+	/// each Arg an object (passed as the type the method wants) or <c>Object.member</c> (read when it runs).
+	/// </summary>
+	internal static List<EventDelegate> FromSpec(string text, Func<string, GameObject> find)
+	{
+		List<EventDelegate> list = new List<EventDelegate>();
+		foreach (string call in text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string head = call.Substring(0, call.IndexOf('(')).Trim(), inner = call.Substring(call.IndexOf('(') + 1).TrimEnd(' ', ')');
+			string name = head.Substring(0, head.LastIndexOf('.')), method = head.Substring(head.LastIndexOf('.') + 1);
+			Type type = Engine.TypeByName(name);
+			MonoBehaviour target = null;
+			if (type != null && typeof(MonoBehaviour).IsAssignableFrom(type))
+				target = Array.Find(Resources.FindObjectsOfTypeAll<MonoBehaviour>(), type.IsInstanceOfType);
+			if (target == null && find(name) != null)
+				foreach (MonoBehaviour m in find(name).GetComponents<MonoBehaviour>()) if (new EventDelegate(m, method).isValid) { target = m; break; }
+			if (target == null) throw new InvalidOperationException("No target for " + call);
+			EventDelegate d = new EventDelegate(target, method);
+			string[] args = inner.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			for (int i = 0; i < args.Length && i < d.parameters.Length; i++)
+			{
+				string arg = args[i].Trim(), member = null;
+				GameObject g = find(arg);
+				if (g == null && arg.Contains(".")) { member = arg.Substring(arg.LastIndexOf('.') + 1); g = find(arg.Substring(0, arg.LastIndexOf('.'))); }
+				if (g == null) throw new InvalidOperationException("No object " + arg + " for " + call);
+				Parameter p = d.parameters[i];
+				p.field = member;
+				if (member != null) p.obj = typeof(GameObject).GetProperty(member) != null ? (Object)g : g.transform;
+				else p.obj = typeof(Component).IsAssignableFrom(p.expectedType) ? (Object)g.GetComponent(p.expectedType) : g;
+			}
+			list.Add(d);
+		}
+		return list;
+	}
+
 	public static bool IsValid(List<EventDelegate> list)
 	{
 		if (list != null) foreach (EventDelegate d in list) if (d != null && d.isValid) return true;

@@ -25,6 +25,7 @@ namespace Parse
 		public static void LogOut()
 		{
 			CurrentUser = null;
+			Debug.Log("Parse: logged out");
 		}
 	}
 

@@ -285,6 +285,17 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current connectionState: " + connectionState);
 			return null;
 		}
+		return Spawn(player, prefabName, position, rotation, group, data);
+	}
+
+	/// <summary>For tests: another client in the room instantiates a networked object, owned by that player.</summary>
+	public static GameObject InstantiateRemote(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation, object[] data)
+	{
+		return Spawn(owner, prefabName, position, rotation, 0, data);
+	}
+
+	static GameObject Spawn(PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
+	{
 		GameObject prefab = null;
 		if (UsePrefabCache) PrefabCache.TryGetValue(prefabName, out prefab);
 		if (prefab == null)
@@ -301,13 +312,13 @@ public static class PhotonNetwork
 		PhotonView[] pvs = prefab.GetComponentsInChildren<PhotonView>(true);
 		if (pvs.Length == 0) pvs = new[] { prefab.AddComponent<PhotonView>() };
 		var ids = new List<int>();
-		foreach (PhotonView v in pvs) ids.Add(FreeViewID(player.ID, ids));
-		for (int i = 0; i < pvs.Length; i++) pvs[i].Prepare(ids[i], player.ID, ids[0], group, data);
+		foreach (PhotonView v in pvs) ids.Add(FreeViewID(owner.ID, ids));
+		for (int i = 0; i < pvs.Length; i++) pvs[i].Prepare(ids[i], owner.ID, ids[0], group, data);
 		GameObject go = (GameObject)Object.Instantiate(prefab, position, rotation);
 		foreach (PhotonView v in pvs) v.Prepare(0, 0, 0, 0, null);
 		PhotonView[] made = go.GetComponentsInChildren<PhotonView>(true);
 		foreach (PhotonView v in made) Register(v);
-		go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(player, time, made[0]), SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(owner, time, made[0]), SendMessageOptions.DontRequireReceiver);
 		return go;
 	}
 

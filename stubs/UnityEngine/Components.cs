@@ -172,7 +172,7 @@ namespace UnityEngine
 			if (d > maxDistance) return false;
 			if (Engine.AimTag != null)
 			{
-				Transform part = g.transform.Find(Engine.AimTag);
+				Transform part = g.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.tag == Engine.AimTag);
 				if (part == null)
 				{
 					part = new GameObject(Engine.AimTag) { tag = Engine.AimTag, layer = g.layer }.transform;

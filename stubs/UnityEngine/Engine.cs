@@ -72,7 +72,8 @@ namespace UnityEngine
 			c.go = g;
 			g.components.Add(c);
 			Serializer.Fill(c);
-			if (g.placeholder) Serializer.Placeholders(c, null, 1);
+			// While a spec is built, Build gives placeholders once its declared components are known.
+			if (g.placeholder && building == null) Serializer.Placeholders(c, null, 1);
 			if (building != null) building.Add(c);
 			else if (run && g.activeInHierarchy) Wake(c);
 			return c;
@@ -321,7 +322,7 @@ namespace UnityEngine
 
 		static IEnumerable<Component> Live()
 		{
-			return AllActive().SelectMany(g => g.components.ToArray()).Where(c => c is MonoBehaviour).ToArray();
+			return AllActive().SelectMany(g => g.components.ToArray()).Where(c => c is MonoBehaviour || c is NavMeshAgent).ToArray();
 		}
 		static void Each(string message)
 		{
@@ -423,6 +424,7 @@ namespace UnityEngine
 			}
 			foreach (var v in values) SetValue(v.Key, v.Value, made);
 			foreach (Component c in declared.ToArray()) Serializer.Placeholders(c, declared, 0);
+			foreach (Component c in building.ToArray()) if (c.go.placeholder && !declared.Contains(c)) Serializer.Placeholders(c, declared, 1);
 			List<Component> created = building;
 			building = outer;
 			if (asset != null) return made;
@@ -434,22 +436,49 @@ namespace UnityEngine
 		{
 			int eq = line.IndexOf('=');
 			string left = line.Substring(0, eq).Trim(), text = line.Substring(eq + 1).Trim();
+			// Type.field, or Type.member.field for a field of a [Serializable] member; GameObject.tag/layer set the object's own.
 			int dot = left.LastIndexOf('.');
 			Type t = TypeByName(left.Substring(0, dot));
+			while (t == null && left.LastIndexOf('.', dot - 1) > 0) t = TypeByName(left.Substring(0, dot = left.LastIndexOf('.', dot - 1)));
+			if (t == typeof(GameObject))
+			{
+				FieldInfo gf = typeof(GameObject).GetField(left.Substring(dot + 1));
+				gf.SetValue(target, Convert(gf.FieldType, text));
+				return;
+			}
 			Component c = target == null ? null : target.GetComponents(t).FirstOrDefault();
 			if (c == null) throw new InvalidOperationException("No " + left.Substring(0, dot) + " on " + (target == null ? "(none)" : target.name));
-			FieldInfo f = Serializer.Field(c.GetType(), left.Substring(dot + 1));
-			if (f == null) throw new InvalidOperationException("No field " + left);
-			f.SetValue(c, Parse(f.FieldType, text, made, c));
+			object owner = c;
+			string[] path = left.Substring(dot + 1).Split('.');
+			FieldInfo f = null;
+			for (int i = 0; i < path.Length; i++)
+			{
+				if (i > 0) owner = f.GetValue(owner);
+				f = owner == null ? null : Serializer.Field(owner.GetType(), path[i]);
+				if (f == null) throw new InvalidOperationException("No field " + left);
+			}
+			object value = Parse(f.FieldType, text, made, c);
+			f.SetValue(owner, value);
+			if (value == null) Serializer.Nulls.Add(new KeyValuePair<object, FieldInfo>(owner, f));
 		}
 
 		static object Parse(Type type, string text, List<GameObject> made, Component owner)
 		{
+			if (type == typeof(List<EventDelegate>)) return EventDelegate.FromSpec(text, x => Named(x, made));
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList l = (IList)Activator.CreateInstance(type);
+				foreach (object x in (Array)Parse(type.GetGenericArguments()[0].MakeArrayType(), text, made, owner)) l.Add(x);
+				return l;
+			}
 			if (type.IsArray && text.StartsWith("[") && text.EndsWith("]"))
 			{
 				int n = int.Parse(text.Substring(1, text.Length - 2));
 				Array a = Array.CreateInstance(type.GetElementType(), n);
-				for (int i = 0; i < n; i++) a.SetValue(Serializer.PlaceholderFor(type.GetElementType(), type.GetElementType().Name + i, owner.transform, null, 0), i);
+				Type e = type.GetElementType();
+				for (int i = 0; i < n; i++)
+					a.SetValue(typeof(Object).IsAssignableFrom(e) ? Serializer.PlaceholderFor(e, e.Name + i, owner.transform, null, 0) : Activator.CreateInstance(e), i);
+				if (!typeof(Object).IsAssignableFrom(e)) foreach (object x in a) Serializer.Fill(x);
 				return a;
 			}
 			if (type.IsArray)
@@ -462,19 +491,34 @@ namespace UnityEngine
 			if (typeof(Object).IsAssignableFrom(type))
 			{
 				Object o;
+				if (text == "null") return null;
 				if (text.StartsWith("@")) o = Resources.Load(text.Substring(1));
 				else if (text.StartsWith("prefab ")) o = Resources.Prefab(text.Substring(7), "");
-				else o = made.FirstOrDefault(g => g.name == text) ?? (Object)AllObjects().FirstOrDefault(g => g.name == text);
+				else o = Named(text, made);
 				if (o is GameObject && typeof(Component).IsAssignableFrom(type)) o = ((GameObject)o).GetComponent(type);
 				return o;
 			}
 			return Convert(type, text);
 		}
 
+		/// <summary>An object of the spec (or else of the scene) by name, or by a path "Name/Child/..." below it.</summary>
+		internal static GameObject Named(string text, List<GameObject> made)
+		{
+			string first = text.Split('/')[0], rest = text.Length > first.Length ? text.Substring(first.Length + 1) : null;
+			foreach (GameObject g in made.Concat(AllObjects()))
+				if (g.name == first && (rest == null || !g.placeholder && g.transform.Find(rest) != null)) return rest == null ? g : g.transform.Find(rest).gameObject;
+			return null;
+		}
+
 		public static object Convert(Type type, string text)
 		{
 			if (type == typeof(string)) return text;
 			if (type.IsEnum) return Enum.Parse(type, text);
+			if (type == typeof(Vector3))
+			{
+				float[] v = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+				return new Vector3(v[0], v[1], v[2]);
+			}
 			if (type.IsPrimitive) return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
 			MethodInfo imp = type.GetMethods(BindingFlags.Public | BindingFlags.Static)
 				.FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType.IsPrimitive || m.Name == "op_Implicit" && m.ReturnType == type && m.GetParameters()[0].ParameterType == typeof(string));

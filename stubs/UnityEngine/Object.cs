@@ -118,7 +118,8 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in Tree())
 			{
-				if (!includeInactive && !g.activeInHierarchy && !asset) continue;
+				// As Unity does, the object itself is searched even when inactive; its children only when active.
+				if (!includeInactive && !g.activeInHierarchy && !asset && g != this) continue;
 				foreach (Component c in g.components) if (Alive(c) && type.IsInstanceOfType(c)) return c;
 			}
 			if (placeholder) return GetComponent(type);
@@ -183,6 +184,7 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
@@ -190,13 +192,13 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool enabledValue = true;
+		[SerializeField] bool m_Enabled = true;
 		public bool enabled
 		{
-			get { return enabledValue; }
-			set { if (enabledValue != value) { enabledValue = value; Engine.EnabledChanged(this); } }
+			get { return m_Enabled; }
+			set { if (m_Enabled != value) { m_Enabled = value; Engine.EnabledChanged(this); } }
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && go != null && go.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return m_Enabled && go != null && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

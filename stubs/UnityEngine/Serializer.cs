@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Dictionary<Type, FieldInfo[]> cache = new Dictionary<Type, FieldInfo[]>();
+		/// <summary>Fields a spec set to null on purpose (value <c>null</c>): they get no placeholder.</summary>
+		internal static readonly List<KeyValuePair<object, FieldInfo>> Nulls = new List<KeyValuePair<object, FieldInfo>>();
 
 		/// <summary>Serialized fields: public or [SerializeField], not static, const, readonly or [NonSerialized].</summary>
 		internal static FieldInfo[] Fields(Type type)
@@ -126,13 +128,22 @@ namespace UnityEngine
 				object v = f.GetValue(target);
 				if (typeof(Object).IsAssignableFrom(f.FieldType))
 				{
-					if (v as Object == null) f.SetValue(target, PlaceholderFor(f.FieldType, f.Name, parent, declared, depth));
+					if (v as Object == null && !Nulls.Any(n => ReferenceEquals(n.Key, target) && n.Value == f)) f.SetValue(target, PlaceholderFor(f.FieldType, f.Name, parent, declared, depth));
+				}
+				else if (v is Array && PlainClass(f.FieldType.GetElementType()))
+				{
+					// Elements of an array of [Serializable] members (given a length by the spec): under Name0, Name1...
+					Array a = (Array)v;
+					for (int i = 0; i < a.Length; i++)
+						if (a.GetValue(i) != null) Placeholders(a.GetValue(i), (parent.Find(f.Name + i) ?? Engine.Placeholder(f.Name + i, typeof(GameObject), parent).transform), declared, depth + 1);
 				}
 				else if (v != null && PlainClass(f.FieldType))
 				{
 					Transform group = parent.Find(f.Name);
 					if (group == null) group = Engine.Placeholder(f.Name, typeof(GameObject), parent).transform;
 					Placeholders(v, group, declared, depth + 1);
+					// A member with nothing to stand in for leaves no object (it would count as a child).
+					if (group.childCount == 0 && group.gameObject.placeholder) Engine.DestroyNow(group.gameObject);
 				}
 			}
 		}
@@ -141,8 +152,9 @@ namespace UnityEngine
 		{
 			if (declared != null && typeof(Component).IsAssignableFrom(type))
 			{
-				Component d = declared.FirstOrDefault(x => Object.Alive(x) && x.GetType() == type);
-				if (d != null) return d;
+				// Only an unambiguous one: with several declared (buttons, labels) the field is not known.
+				Component[] d = declared.Where(x => Object.Alive(x) && x.GetType() == type).ToArray();
+				if (d.Length == 1) return d[0];
 			}
 			if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{

@@ -14,7 +14,8 @@ namespace UnityEngine
 		public Vector3 localPosition = Vector3.zero;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
-		public bool hasChanged { get; set; }
+		/// <summary>True until code clears it, as for a new Transform in Unity.</summary>
+		public bool hasChanged { get; set; } = true;
 
 		public Transform parent
 		{

@@ -1,0 +1,101 @@
+// The offline stage scenes (Define_Stage.sceneName): GameManager with its panels, the spawn points,
+// the escort path and the HUD roots. All four share one layout; each has the spawn points its mission uses.
+using System.Text;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void RegisterStages()
+	{
+		Engine.Scenes["Stage_Attack"] = Stage(Enemies);
+		Engine.Scenes["Stage_Defense"] = Stage(Enemies + @"
+SpawnPointDefenseObject_1: SpawnPointDefenseObject
+  SpawnPointDefenseObject.trans = SpawnPointDefenseObject_1
+  Transform.localPosition = 5 0 5
+SpawnPointDefenseObject_2: SpawnPointDefenseObject
+  SpawnPointDefenseObject.trans = SpawnPointDefenseObject_2
+  Transform.localPosition = -5 0 5
+");
+		Engine.Scenes["Stage_Rescue"] = Stage(Enemies + @"
+SpawnPointNonPlayer: SpawnPointNonPlayer
+  Transform.localPosition = 0 0 3
+EscortPath: TestDrawGizmo
+  TestDrawGizmo.path = Path_1, Path_2, Path_3, Path_4
+  Path_1:
+    Transform.localPosition = 0 0 3
+  Path_2:
+    Transform.localPosition = 10 0 10
+  Path_3:
+    Transform.localPosition = -10 0 10
+  Path_4:
+    Transform.localPosition = 0 0 12
+");
+		// Generation 1: monsters come from EventGenerators (the first at once, the others when the
+		// player walks in), ten spawn spots each; the big boss spawns once the kill count is reached.
+		var boss = new StringBuilder(@"
+SpawnPointBigBoss: SpawnPointBigBoss
+  Transform.localPosition = 0 0 25
+");
+		for (int g = 1; g <= 4; g++)
+		{
+			boss.Append("EventGenerator_" + g + ": EventGenerator\n  EventGenerator.actionType = EnemySpawn\n  EventGenerator.actionMode = " + (g == 1 ? "Timer" : "Enter") + "\n  Transform.localPosition = 0 0 20\n");
+			for (int i = 1; i <= 10; i++) boss.Append("  Spot_" + g + "_" + i + ":\n");
+		}
+		Engine.Scenes["Stage_Boss"] = Stage(boss.ToString());
+	}
+
+	const string Enemies = @"
+SpawnPointEnemy_1: SpawnPointEnemy
+  SpawnPointEnemy.trans = SpawnPointEnemy_1
+  Transform.localPosition = 0 0 20
+SpawnPointEnemy_2: SpawnPointEnemy
+  SpawnPointEnemy.trans = SpawnPointEnemy_2
+  Transform.localPosition = 10 0 20
+SpawnPointEnemy_3: SpawnPointEnemy
+  SpawnPointEnemy.trans = SpawnPointEnemy_3
+  Transform.localPosition = -10 0 20
+SpawnPointFieldItem_1: SpawnPointFieldItem
+  SpawnPointFieldItem.trans = SpawnPointFieldItem_1
+  Transform.localPosition = 3 0 0
+SpawnPointFieldItem_2: SpawnPointFieldItem
+  SpawnPointFieldItem.trans = SpawnPointFieldItem_2
+  Transform.localPosition = -3 0 0
+";
+
+	static string Stage(string points)
+	{
+		return @"
+_GameManager: GameManager OptionManager AudioSource
+  GameManager.panelUserControl.panel = Panel_UserControl
+  GameManager.panelUserControl.btnFire = Button_Fire
+  GameManager.panelUserControl.btnReload = Button_Reload
+  GameManager.panelUserControl.btnJump = Button_Jump
+  GameManager.panelUserControl.btnSniperZoom = Button_SniperZoom
+  GameManager.panelUserControl.btnBurstMode = Button_BurstMode
+  GameManager.panelUserControl.swapConsume = [2]
+  GameManager.panelUserInfo.panel = Panel_UserInfo
+  GameManager.panelMissionType.panel = Panel_MissionType
+  GameManager.panelPause.panel = Panel_Pause
+  GameManager.panelOption.panel = Panel_Option
+  GameManager.panelResult.panel = Panel_Result
+  GameManager.panelWarning.prefab = [3]
+Panel_MissionType [off]:
+Panel_UserInfo [off]:
+Panel_UserControl [off]:
+  Button_Fire: UIButtonFPSFire
+  Button_Reload: UIButtonFPSReload
+  Button_Jump: UIButtonFPSJump
+  Button_SniperZoom: UIButtonFPSSniper
+  Button_BurstMode: UIButtonFPSUltimateKey
+Panel_Pause [off]:
+Panel_Option [off]:
+  Anchor - Center:
+    Option_InGame:
+Panel_Result [off]:
+HUDRootHealthBar: HUDRootHealthBar
+HUDRootPlayerName: HUDRootPlayerName
+RootWarningUI: RootWarningUI
+SpawnPointPlayer: SpawnPointPlayer
+" + points;
+	}
+}
