@@ -89,6 +89,12 @@ _MainManager: MainManager OptionManager UnityAdsManager
     InventoryManager.upgradeResult = Panel_Inventory/Popup_Upgrade/Label_Result
   World: WorldManager
     WorldManager.stageButton = prefab StageButton
+    WorldManager.root = Panel_World/Scroll View/Grid
+    WorldManager.labelStage = Panel_World/Stage/Label_Stage
+    WorldManager.labelDesc = Panel_World/Stage/Label_Desc
+    WorldManager.texturePreview = Panel_World/Stage/Texture_Preview
+    WorldManager.labelReward = Panel_World/Stage/Label_Reward
+    WorldManager.sprRank = Panel_World/Stage/Sprite_Rank
   InApp: InAppManager
     InAppManager.goldTapButton = Button_MainGold
     InAppManager.cashTapButton = Button_MainCash
@@ -364,6 +370,18 @@ Panel_Option [off]:
   Button_AutoHeal: UIButton AutoUserHealButton
     UIButton.onClick = AutoUserHealButton.SwitchOnOff()
 Panel_World [off]:
+  Button_Back: UIButton AndroidKeyButton
+    UIButton.onClick = MainManager.HideObject(Panel_World)
+  Scroll View: UIScrollView
+    Grid: UIGrid
+  Stage:
+    Label_Stage: UILabel
+    Label_Desc: UILabel UILocalize
+    Texture_Preview: UITexture
+    Label_Reward: UILabel
+    Sprite_Rank: UISprite
+  Button_Start: UIButton
+    UIButton.onClick = WorldManager.StartStage()
 Popup_Notice [off]:
   Button_Close: UIButton AndroidKeyButton
     UIButton.onClick = MainManager.HideObject(Popup_Notice)

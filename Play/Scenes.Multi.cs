@@ -14,6 +14,7 @@ _LobbyManager: MultiPlayLobbyManager
   MultiPlayLobbyManager.panelLobby.all = Button_all
   MultiPlayLobbyManager.panelLobby.elite = Button_elite
   MultiPlayLobbyManager.panelCreateRoom.panel = Panel_CreateRoom
+  MultiPlayLobbyManager.panelCreateRoom.buttonCreateRoom = Button_CreateRoom
   MultiPlayLobbyManager.panelCreateRoom.roomName = Input_RoomName
   MultiPlayLobbyManager.panelCreateRoom.password = Input_Password
   MultiPlayLobbyManager.panelCreateRoom.gameMode = List_GameMode
@@ -44,20 +45,38 @@ Panel_Loading [off]:
   Label_Loading: UILabel
 Panel_Lobby:
   Button_all: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.OnSelectGameMode(Button_all)
     Background: UISprite
   Button_elite: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.OnSelectGameMode(Button_elite)
     Background: UISprite
+  Button_FastJoin: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.LobbyButton(Button_FastJoin.name)
+  Button_Custom: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.ShowObject(Panel_Custom)
+  Button_Create: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.ShowObject(Panel_CreateRoom); MultiPlayLobbyManager.Open_Panel_CreateRoom()
+  Button_Back: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.LobbyButton(Button_Back.name)
 Panel_Custom [off]:
   Input_SearchRoom: UIInput
   RoomList: UIGrid
+  Button_Refresh: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.LobbyButton(Button_Refresh.name)
   Button_Join: UIButton UILabel
+    UIButton.onClick = MultiPlayLobbyManager.LobbyButton(Button_Join.name)
+  Button_CloseCustom: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.HideObject(Panel_Custom)
 Panel_InputPassword [off]:
   Input_RoomPassword: UIInput
+    UIInput.onChange = MultiPlayLobbyManager.CheckRoomPassword()
   Button_JoinRoomPrivate: UIButton UILabel
+    UIButton.onClick = MultiPlayLobbyManager.LobbyButton(Button_JoinRoomPrivate.name)
 Panel_CreateRoom [off]:
   Input_RoomName: UIInput
   Input_Password: UIInput
   List_GameMode: UIPopupList UILabel UILocalize
+    UIPopupList.onChange = MultiPlayLobbyManager.RefreshGameModeDesc()
   List_MaxPlayer: UIPopupList
     UIPopupList.mSelectedItem = 8
   List_GameTime: UIPopupList
@@ -67,6 +86,8 @@ Panel_CreateRoom [off]:
   Label_ModeTitle: UILabel UILocalize
   Label_ModeInfo: UILabel UILocalize
   Label_ModeDesc: UILabel
+  Button_CreateRoom: UIButton
+    UIButton.onClick = MultiPlayLobbyManager.LobbyButton(Button_CreateRoom.name)
   Panel_MapList:
     Scroll_Map: UIScrollView
       Grid_Map: UIGrid UICenterOnChild
@@ -86,20 +107,42 @@ Templates [off]:
 	{
 		string s = Stage(@"
 Panel_AutoBuy [off]:
+  Button_AutoGrenade: AutoUseGrenadeButton
+  Button_AutoHeal: AutoUserHealButton
 Panel_TeamSelect [off]:
+  Button_Red: UIButton
+    UIButton.onClick = SELECT.TeamSelect(Button_Red.name)
+  Button_Blue: UIButton
+    UIButton.onClick = SELECT.TeamSelect(Button_Blue.name)
 Panel_MultiPlaySelect [off]:
+  Button_Start: UIButton
+    UIButton.onClick = SELECT.TeamSelect(Button_Start.name)
 Panel_TeamMatch [off]:
 Panel_Die [off]:
 Panel_LeaderBoard [off]: MultiPlayLeaderBoard
   MultiPlayLeaderBoard.leaderBoardPanel = Panel_LeaderBoard
   MultiPlayLeaderBoard.prefab = prefab LeaderUserData
   MultiPlayLeaderBoard.prefab2 = prefab LeaderUserData
+  MultiPlayLeaderBoard.exitbutton = Button_Exit
+  Button_Exit [off]: UIButton
+    UIButton.onClick = GameManager.UIInteraction(Button_Exit.name)
 Panel_Chat [off]: MultiPlayChat
+  Button_Chat: UIButton
+    UIButton.onClick = MultiPlayChat.ShowKeyboard()
 Panel_System [off]: MultiPlaySystemMessage
   MultiPlaySystemMessage.prefabServer = prefab SystemMessageServer
   MultiPlaySystemMessage.prefabKill = prefab SystemMessageKill
 WorldCamera: Camera
   GameObject.tag = WorldCamera
+CountryInfo: CountryInfo TextMesh
+  CountryInfo.nickName = Pixel
+  CountryInfo.countryAtlas = CountryAtlas
+  CountryInfo.countryIcon = CountryIcon
+  CountryIcon: MeshFilter MeshRenderer
+CountryAtlas: UIAtlas
+  UIAtlas.material = @Atlas/Country
+  UIAtlas.material.mainTexture = @Atlas/Country
+  UIAtlas.mSprites = [1]
 SpawnPointBasic: SpawnPointBasic
   SpawnPointBasic.trans = Spot_1, Spot_2
   Spot_1:
@@ -123,15 +166,24 @@ SpawnPointBlueTeam: SpawnPointBlueTeam
 		return s.Substring(0, at) + " PhotonView " + select + @"
   GameManager.panelAutoBuy = Panel_AutoBuy
   GameManager.panelMultiPlaySelect.panel = Panel_MultiPlaySelect
+  GameManager.panelMultiPlaySelect.btnStart = Button_Start
   GameManager.panelMultiPlayTeamSelect.panel = Panel_TeamSelect
+  GameManager.panelMultiPlayTeamSelect.btnRed = Button_Red
+  GameManager.panelMultiPlayTeamSelect.btnBlue = Button_Blue
   GameManager.panelMultiPlayLeaderBoard.panel = Panel_LeaderBoard
+  GameManager.panelMultiPlayLeaderBoard.leaderBoard = Panel_LeaderBoard
   GameManager.panelMultiPlayChat.panel = Panel_Chat
   GameManager.panelMultiPlaySystem.panel = Panel_System
+  GameManager.panelMultiPlaySystem.systemMessage = Panel_System
   GameManager.panelMultiPlayMissionTeamMatch.panel = Panel_TeamMatch
   GameManager.panelMultiPlayDie.panel = Panel_Die
 " + (select == "MultiPlayTeamSelect" ? @"  MultiPlayTeamSelect.panelMultiPlayTeamSelect.panel = Panel_TeamSelect
+  MultiPlayTeamSelect.panelMultiPlayTeamSelect.btnRed = Button_Red
+  MultiPlayTeamSelect.panelMultiPlayTeamSelect.btnBlue = Button_Blue
   MultiPlayTeamSelect.panelMultiPlaySelect.panel = Panel_MultiPlaySelect
+  MultiPlayTeamSelect.panelMultiPlaySelect.btnStart = Button_Start
 " : @"  MultiPlayNotTeamSelect.panelMultiPlayNotTeamSelect.panel = Panel_MultiPlaySelect
-") + s.Substring(at + 1);
+  MultiPlayNotTeamSelect.panelMultiPlayNotTeamSelect.btnStart = Button_Start
+") + s.Substring(at + 1).Replace("SELECT.", select + ".");
 	}
 }

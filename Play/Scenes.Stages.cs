@@ -78,6 +78,8 @@ _GameManager: GameManager OptionManager AudioSource
   GameManager.panelPause.panel = Panel_Pause
   GameManager.panelOption.panel = Panel_Option
   GameManager.panelResult.panel = Panel_Result
+  GameManager.panelUserCrossHair.panel = Panel_CrossHair
+  GameManager.panelUserCrossHair.scope = Panel_CrossHair/Panel_Scope
   GameManager.panelWarning.prefab = [3]
 Panel_MissionType [off]:
 Panel_UserInfo [off]:
@@ -87,6 +89,8 @@ Panel_UserControl [off]:
   Button_Jump: UIButtonFPSJump
   Button_SniperZoom: UIButtonFPSSniper
   Button_BurstMode: UIButtonFPSUltimateKey
+Panel_CrossHair:
+  Panel_Scope [off]:
 Panel_Pause [off]:
 Panel_Option [off]:
   Anchor - Center:

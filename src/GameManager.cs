@@ -1766,6 +1766,12 @@ public class GameManager : Singleton<GameManager>
         /// 멀티플레이
         else
         {
+            // Gone from the room (a disconnect) while the lobby is loading: nothing to update.
+            if (!PhotonNetwork.inRoom)
+            {
+                return;
+            }
+
             // Re-read every frame so that a refTime rewound by another client through CheckGameEnd
             // ends the match here too.
             refTime = (float)PhotonNetwork.room.customProperties["refTime"];

@@ -32,6 +32,8 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		PhotonNetwork.Reset();
+		EtceteraAndroid.alertTitle = EtceteraAndroid.alertMessage = null;
+		EtceteraAndroid.alertButtons = null;
 	}
 
 	/// <summary>Starts the game from the entry scene and runs frames for the given seconds.</summary>

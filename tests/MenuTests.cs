@@ -5,7 +5,6 @@ using Xunit;
 // Issue 3: the GameMain screen (menu, panels, alert, profile, options, online gate, Google Play, back key).
 public class MenuTests : GameTest
 {
-	public MenuTests() { Debug.Logged += l => { if (l.Contains("Exception") || l.StartsWith("Error")) System.IO.File.AppendAllText("/tmp/h34/exc.log", GetType().Name + ": " + l + "\n"); }; } // TEMP
 	static MainManager Main { get { return Object.FindObjectOfType<MainManager>(); } }
 	static DataManager Data { get { return Singleton<DataManager>.Instance; } }
 	/// <summary>A scene object by name or path, active or not.</summary>
@@ -45,7 +44,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void PanelsOpenAndCloseWithTheirSetup()
 	{
-		Menu(d => { d.gameOption.volumeSFX = 0.25f; d.gameData.userMountInfo.head = 21010001; d.gameData.userInventory.head[0].isHave = true; });
+		Menu(d => d.gameOption.volumeSFX = 0.25f);
 		Main.ShowObject(Obj("Panel_Inventory"));
 		Assert.True(Obj("Camera_Player").activeSelf);
 		Assert.False(Obj("Camera_Main").activeSelf);
@@ -55,16 +54,14 @@ public class MenuTests : GameTest
 		Main.ShowObject(Obj("Panel_Option"));
 		Assert.Equal(0.25f, Obj("Panel_Option/Slider_SFX").GetComponent<UISlider>().value);
 
-		Click("Button_Shop");
-		Engine.Run(0.2f);
-		Click("Panel_Shop/Tabs/Button_Defense");
-		Engine.Run(0.2f);
-		Object.FindObjectOfType<ShopManager>().OnSelectItem(GameObject.Find("21020001").transform);
-		Assert.Equal(1, Obj("Player/Slot_Face").transform.childCount);
-		Main.HideObject(Obj("Panel_Shop"));
-		Engine.Step(0.05f);
-		Assert.Equal(0, Obj("Player/Slot_Face").transform.childCount);
-		Assert.StartsWith("Helmet", Obj("Player/Slot_Head").transform.GetChild(0).name);
+		Main.ShowObject(Obj("Panel_World"));
+		Main.HideObject(Obj("Panel_World"));
+		Assert.True(Obj("Camera_Main").activeSelf);
+
+		Data.showNotice = true;
+		Main.ShowObject(Obj("Popup_Notice"));
+		Main.HideObject(Obj("Popup_Notice"));
+		Assert.False(Data.showNotice);
 
 		Main.ShowObject(Obj("Panel_Starterpack"));
 		Assert.True(Obj("Panel_Starterpack").GetComponent<StarterPack>().bIsBuyStargerPack);

@@ -366,7 +366,8 @@ namespace UnityEngine
 		/// <summary>Destroys everything, clears the loop and the saved-prefs cache: a fresh process for tests.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject r in roots.ToArray()) DestroyNow(r);
+			// Objects made while destroying (e.g. a singleton looked up in OnDisable) go too.
+			for (int i = 0; i < 4 && roots.Count > 0; i++) foreach (GameObject r in roots.ToArray()) DestroyNow(r);
 			roots.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
 			pendingScene = null; pendingOp = null; LoadedScene = null;
 			AimTarget = null; AimTag = null;
@@ -380,7 +381,8 @@ namespace UnityEngine
 		/// Builds objects from a spec (a scene of the host's table, or a prefab file). One line each:
 		/// <c>Name: Comp Comp</c> makes an object (indent = child of the object above), <c>Name [off]: ...</c>
 		/// makes it inactive, a bare <c>Comp</c> adds a component to the current object, and
-		/// <c>Type.field = value</c> sets an inspector value on the current object's component.
+		/// <c>Type.field = value</c> sets an inspector value on the current object's component (an object is
+		/// named, or found by a path <c>Name/Child</c>; an NGUI event list is <c>Target.Method(Arg); ...</c>).
 		/// With asset set, the lines describe that prefab asset. Returns the objects made.
 		/// </summary>
 		internal static List<GameObject> Build(string spec, GameObject asset)
@@ -492,7 +494,7 @@ namespace UnityEngine
 			{
 				Object o;
 				if (text == "null") return null;
-				if (text.StartsWith("@")) o = Resources.Load(text.Substring(1));
+				if (text.StartsWith("@")) o = Resources.Load(text.Substring(1), type);
 				else if (text.StartsWith("prefab ")) o = Resources.Prefab(text.Substring(7), "");
 				else o = Named(text, made);
 				if (o is GameObject && typeof(Component).IsAssignableFrom(type)) o = ((GameObject)o).GetComponent(type);
@@ -504,9 +506,13 @@ namespace UnityEngine
 		/// <summary>An object of the spec (or else of the scene) by name, or by a path "Name/Child/..." below it.</summary>
 		internal static GameObject Named(string text, List<GameObject> made)
 		{
-			string first = text.Split('/')[0], rest = text.Length > first.Length ? text.Substring(first.Length + 1) : null;
+			string[] path = text.Split('/');
 			foreach (GameObject g in made.Concat(AllObjects()))
-				if (g.name == first && (rest == null || !g.placeholder && g.transform.Find(rest) != null)) return rest == null ? g : g.transform.Find(rest).gameObject;
+			{
+				Transform t = g.name == path[0] ? g.transform : null;
+				for (int i = 1; i < path.Length && t != null; i++) t = t.children.FirstOrDefault(c => c.name == path[i]);
+				if (t != null) return t.gameObject;
+			}
 			return null;
 		}
 
