@@ -12,7 +12,6 @@ public class StageTests : GameTest
 	static DataManager Data { get { return Singleton<DataManager>.Instance; } }
 	static GameObject Obj(string path) { return Engine.Named(path, new List<GameObject>()); }
 	static void Press(string button, bool down) { Obj(button).SendMessage("OnPress", down); Engine.Step(0.05f); }
-	static void Aim(Component target, string part) { Engine.AimTarget = target.gameObject; Engine.AimTag = part; }
 
 	/// <summary>A saved game (all stages open unless the edit says otherwise) with the world map open.</summary>
 	static void OpenWorld(Action<DataManager> edit)
@@ -92,7 +91,8 @@ public class StageTests : GameTest
 		Engine.Run(4);
 		Monster m = UnityEngine.Object.FindObjectOfType<Monster>();
 		float health = m.monsterData.health;
-		Aim(m, "Body");
+		Engine.AimTarget = m.gameObject;
+		Engine.AimTag = "Body";
 		Press("Button_Fire", true);
 		Assert.Equal(14, (int)Game.controller.currentWeapon.bulletInMagazine);
 		Assert.True(m.monsterData.health < health);

@@ -382,7 +382,9 @@ namespace UnityEngine
 		/// <c>Name: Comp Comp</c> makes an object (indent = child of the object above), <c>Name [off]: ...</c>
 		/// makes it inactive, a bare <c>Comp</c> adds a component to the current object, and
 		/// <c>Type.field = value</c> sets an inspector value on the current object's component (an object is
-		/// named, or found by a path <c>Name/Child</c>; an NGUI event list is <c>Target.Method(Arg); ...</c>).
+		/// named, or found by a path <c>Name/Child</c>; an NGUI event list is <c>Target.Method(Arg); ...</c>;
+		/// <c>null</c> keeps the field empty, without a placeholder; a Vector3 is <c>x y z</c>; a list is <c>a, b</c>).
+		/// <c>Type.member.field</c> reaches into a [Serializable] member; <c>GameObject.tag</c>/<c>layer</c> set the object's own.
 		/// With asset set, the lines describe that prefab asset. Returns the objects made.
 		/// </summary>
 		internal static List<GameObject> Build(string spec, GameObject asset)

@@ -209,6 +209,8 @@ namespace UnityEngine
 				if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
 					return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 			}
+			// An untyped load of a path with no file is art that is missing here: a blank texture.
+			if (type == typeof(Object)) return new Texture2D { name = Path.GetFileName(path) };
 			return null;
 		}
 
