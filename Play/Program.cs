@@ -34,17 +34,17 @@ static class Program
 			case "wait": Engine.Run(float.Parse(w[1]), Frame); break;
 			case "show": Show(); break;
 			case "quit": Application.Quit(); break;
-			case "click": Named(w[1]).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Engine.Step(Frame); break;
+			case "click": Shown(rest).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); Engine.Step(Frame); break;
 			case "press":
-				Named(w[1]).SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Shown(w[1]).SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				Engine.Step(Frame);
 				Named(w[1]).SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				Engine.Step(Frame);
 				break;
 			case "input": Named(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? rest.Substring(w[1].Length + 1) : ""; break;
 			case "call": Call(w[1], w[2], w.Skip(3).ToArray()); Engine.Step(Frame); break;
-			case "aim": Engine.AimTarget = w.Length > 1 ? Named(w[1]) : null; Engine.AimTag = w.Length > 2 ? w[2] : null; break;
-			case "enter": Engine.Enter(Named(w[1])); Engine.Step(Frame); break;
+			case "aim": Engine.AimName = w.Length > 1 ? w[1] : null; Engine.AimTag = w.Length > 2 ? w[2] : null; break;
+			case "enter": Engine.Enter(Named(rest)); Engine.Step(Frame); break;
 			case "load": Engine.LoadNow(w[1]); Engine.Step(Frame); break;
 			case "key": Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Step(Frame); break;
 			case "answer": EtceteraAndroid.Answer(rest); Engine.Step(Frame); break;
@@ -58,6 +58,14 @@ static class Program
 	{
 		GameObject g = GameObject.Find(name) ?? Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(x => x.name == name);
 		if (g == null) throw new ArgumentException("no object " + name);
+		return g;
+	}
+
+	/// <summary>An object a finger can reach: active, by name.</summary>
+	static GameObject Shown(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		if (g == null) throw new ArgumentException("no active object " + name);
 		return g;
 	}
 

@@ -260,7 +260,7 @@ public class TutorialManager : MonoBehaviour
 			break;
 		case 40:
 			helperMessage.Show("Tuto_Desc_40", 2.0f);
-			helperObject.Show(20, 2.0f);
+			helperObject.Show(20, 0.0f);
 			break;
 		case 41:
 			helperMessage.Show("Tuto_Desc_41", 0.0f);
@@ -272,7 +272,7 @@ public class TutorialManager : MonoBehaviour
 			break;
 		case 43:
 			helperMessage.Show("Tuto_Desc_43", 2.0f);
-			helperObject.Show(23, 2.0f);
+			helperObject.Show(23, 0.0f);
 			break;
 		case 44:
 			helperMessage.Show("Tuto_Desc_44", 2.0f);

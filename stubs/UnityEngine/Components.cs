@@ -159,32 +159,40 @@ namespace UnityEngine
 		public static int GetMask(params string[] layers) { return layers.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
 	}
 
-	/// <summary>Rays hit the object that the host aims at (Engine.AimTarget; its part named Engine.AimTag), if it is active and within reach.</summary>
+	/// <summary>Rays hit the object that the host aims at (Engine.AimTarget, or the first of Engine.AimName that can be hit; its part tagged Engine.AimTag), if it is active and within reach.</summary>
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static bool Hit(Vector3 origin, float maxDistance, int mask, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
-			GameObject g = Engine.AimTarget;
-			if (g == null || !g.activeInHierarchy) return false;
-			float d = Vector3.Distance(origin, g.transform.position);
-			if (d > maxDistance) return false;
-			if (Engine.AimTag != null)
+			// Aimed by name: the first such object whose aimed part can still be hit (a dead one's colliders are off).
+			IEnumerable<GameObject> targets = Engine.AimName == null ? new[] { Engine.AimTarget }
+				: Engine.AllActive().Where(x => x.name == Engine.AimName).ToArray();
+			foreach (GameObject target in targets)
 			{
-				Transform part = g.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.tag == Engine.AimTag);
-				if (part == null)
+				if (target == null || !target.activeInHierarchy) continue;
+				GameObject g = target;
+				if (Engine.AimTag != null)
 				{
-					part = new GameObject(Engine.AimTag) { tag = Engine.AimTag, layer = g.layer }.transform;
-					part.SetParent(g.transform, false);
+					Transform part = g.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.tag == Engine.AimTag);
+					if (part == null)
+					{
+						part = new GameObject(Engine.AimTag) { tag = Engine.AimTag, layer = g.layer }.transform;
+						part.SetParent(g.transform, false);
+					}
+					g = part.gameObject;
 				}
-				g = part.gameObject;
+				Collider c = g.GetComponent<Collider>() ?? g.AddComponent<BoxCollider>();
+				float d = Vector3.Distance(origin, target.transform.position);
+				if (!c.enabled || d > maxDistance) continue;
+				hit.collider = c;
+				hit.point = g.transform.position;
+				hit.distance = d;
+				hit.normal = Vector3.up;
+				return true;
 			}
-			hit.collider = g.GetComponent<Collider>() ?? g.AddComponent<BoxCollider>();
-			hit.point = g.transform.position;
-			hit.distance = d;
-			hit.normal = Vector3.up;
-			return true;
+			return false;
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Hit(ray.origin, float.PositiveInfinity, -1, out hit); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Hit(ray.origin, maxDistance, -1, out hit); }

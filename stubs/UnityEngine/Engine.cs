@@ -26,6 +26,8 @@ namespace UnityEngine
 		/// <summary>Host's aim: rays hit this object (its collider) until cleared.</summary>
 		public static GameObject AimTarget;
 		public static string AimTag;
+		/// <summary>Host's aim by name: rays hit the first object of that name that can still be hit.</summary>
+		public static string AimName;
 
 		class InvokeCall { public MonoBehaviour owner; public string method; public float time, repeat; }
 
@@ -370,7 +372,7 @@ namespace UnityEngine
 			for (int i = 0; i < 4 && roots.Count > 0; i++) foreach (GameObject r in roots.ToArray()) DestroyNow(r);
 			roots.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
 			pendingScene = null; pendingOp = null; LoadedScene = null;
-			AimTarget = null; AimTag = null;
+			AimTarget = null; AimTag = null; AimName = null;
 			Resources.Clear();
 			PlayerPrefs.Reload();
 			Time.Reset();
