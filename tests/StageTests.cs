@@ -176,6 +176,7 @@ public class StageTests : GameTest
 		Assert.Equal(900, (int)Data.gameDataACT.gold);
 		Engine.Run(0.6f);
 		Assert.Equal(90f, h.Health);
+		Assert.Equal(0, (int)Data.gameData.userInventory.medical[0].amount);
 		Assert.Equal("0", Game.panelUserControl.swapConsume[1].limit.text);
 		Engine.Run(1f);
 		Game.UISwapContol("Swap_Medical");
