@@ -43,10 +43,11 @@ public abstract class GameTest : IDisposable
 		Engine.Run(seconds);
 	}
 
-	/// <summary>A first start, then a saved game with the edit applied, then a fresh process.</summary>
+	/// <summary>A first start (left on the loading screen, before the tutorial hands out anything), then a
+	/// saved game with the edit applied, then a fresh process.</summary>
 	protected static void SaveGame(Action<DataManager> edit)
 	{
-		Boot();
+		Boot(1f);
 		DataManager data = Singleton<DataManager>.Instance;
 		data.startMode = false;
 		edit(data);

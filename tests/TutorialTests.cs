@@ -63,7 +63,7 @@ public class TutorialTests : GameTest
 		KillMonsters();
 		Assert.Equal(18, Step);
 		Engine.Run(2f);
-		Enter("Upgrade Scroll(Clone)");
+		Engine.Enter(TutorialManager.Instance.dropItem);
 		Engine.Run(4f);
 		Engine.Run(12f);
 		Assert.Equal("GameMain", Application.loadedLevelName);
