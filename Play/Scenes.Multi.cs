@@ -135,7 +135,7 @@ Panel_System [off]: MultiPlaySystemMessage
 WorldCamera: Camera
   GameObject.tag = WorldCamera
 CountryInfo: CountryInfo TextMesh
-  CountryInfo.nickName = Pixel
+  CountryInfo.nickName = Rookie
   CountryInfo.countryAtlas = CountryAtlas
   CountryInfo.countryIcon = CountryIcon
   CountryIcon: MeshFilter MeshRenderer

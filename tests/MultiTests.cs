@@ -266,7 +266,7 @@ public class MultiTests : GameTest, IDisposable
 		Assert.True(Game.panelMultiPlayMissionTeamMatch.panel.activeSelf);
 		Assert.False(Game.worldCam.activeSelf);
 		CountryInfo plate = Object.FindObjectOfType<CountryInfo>();
-		Assert.Equal("Pixel", plate.GetComponent<TextMesh>().text);
+		Assert.Equal("Rookie", plate.GetComponent<TextMesh>().text);
 		Assert.Equal(4, plate.countryIcon.GetComponent<MeshFilter>().mesh.uv.Length);
 		NoExceptions();
 	}
