@@ -155,8 +155,6 @@ public abstract class UITweener : MonoBehaviour
 	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor); } }
 	public void ResetToBeginning() { tweenFactor = 0f; }
 	public void Play(bool forward) { tweenFactor = forward ? 1f : 0f; enabled = false; }
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void Sample(float factor) { OnUpdate(factor); }
 	protected abstract void OnUpdate(float factor);
 }

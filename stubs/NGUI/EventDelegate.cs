@@ -175,11 +175,6 @@ public class EventDelegate
 		return list;
 	}
 
-	public static bool IsValid(List<EventDelegate> list)
-	{
-		if (list != null) foreach (EventDelegate d in list) if (d != null && d.isValid) return true;
-		return false;
-	}
 
 	bool Same(EventDelegate o)
 	{

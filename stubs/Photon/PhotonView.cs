@@ -30,7 +30,6 @@ public class PhotonStream
 		if (incomingData != null) foreach (object o in incomingData) data.Enqueue(o);
 	}
 	public bool isWriting { get; private set; }
-	public bool isReading { get { return !isWriting; } }
 	public int Count { get { return data.Count; } }
 	public void SendNext(object obj)
 	{

@@ -78,11 +78,6 @@ public class Room : RoomInfo
 		PhotonNetwork.LoadLevelIfSynced();
 	}
 
-	public void SetPropertiesListedInLobby(string[] propsListedInLobby)
-	{
-		propertiesListedInLobby = propsListedInLobby ?? new string[0];
-		PhotonNetwork.ListChanged();
-	}
 
 	/// <summary>For tests: another client joins this room (the first one is its master client).</summary>
 	public PhotonPlayer AddPlayer(string nickName)

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Shader s) { shader = s; }
 		public Material(Material m) { color = m.color; mainTexture = m.mainTexture; shader = m.shader; }
-		public void SetColor(string n, Color c) { color = c; }
 		public void SetFloat(string n, float v) { }
 	}
 	public class Mesh : Object
@@ -43,8 +42,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial;
-		public Material[] materials = new Material[0];
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 	public class MeshRenderer : Renderer { }
@@ -52,17 +49,12 @@ namespace UnityEngine
 	public class LineRenderer : Renderer { }
 	public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh; }
 	public class TextMesh : Component { public string text; public Color color = Color.white; }
-	public class Light : Behaviour { public float intensity = 1f; public Color color = Color.white; }
 
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
 		public float depth;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public int cullingMask = -1;
-		public float orthographicSize = 1f;
-		public bool orthographic;
-		public Color backgroundColor;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -70,20 +62,14 @@ namespace UnityEngine
 			get { return Engine.AllActive().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
 		}
 		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
-		public Ray ViewportPointToRay(Vector3 p) { return new Ray(transform.position, transform.forward); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return WorldToViewportPoint(p); }
 		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 l = transform.InverseTransformPoint(p); return new Vector3(0.5f, 0.5f, l.z); }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return transform.position + transform.forward * p.z; }
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return transform.position + transform.forward * p.z; }
 	}
 	public class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
 	}
 	public class BoxCollider : Collider { public Vector3 center; public Vector3 size = Vector3.one; }
@@ -114,18 +100,14 @@ namespace UnityEngine
 			transform.position = p;
 			return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return isGrounded; }
 	}
 	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public bool isKinematic, useGravity = true;
+		public Vector3 velocity;
 		public float mass = 1f;
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode mode) { velocity += f / mass; }
-		public void AddExplosionForce(float force, Vector3 pos, float radius) { }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
 	}
 
@@ -133,7 +115,6 @@ namespace UnityEngine
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 	public struct RaycastHit
 	{
@@ -155,8 +136,6 @@ namespace UnityEngine
 			if (i < 0) { names.Add(n); i = names.Count - 1; }
 			return i;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
-		public static int GetMask(params string[] layers) { return layers.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
 	}
 
 	/// <summary>Rays hit the object that the host aims at (Engine.AimTarget, or the first of Engine.AimName that can be hit; its part tagged Engine.AimTag), if it is active and within reach.</summary>
@@ -208,8 +187,6 @@ namespace UnityEngine
 		{
 			return OverlapSphere(position, radius).Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).ToArray();
 		}
-		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
-		public static void IgnoreCollision(Collider a, Collider b) { }
 	}
 
 	// ---------- animation and audio ----------
@@ -230,7 +207,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		string playing;
 		float endsAt;
@@ -251,36 +227,27 @@ namespace UnityEngine
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fade) { Play(name); }
 		public void CrossFade(string name, float fade, PlayMode mode) { Play(name); }
-		public void CrossFadeQueued(string name) { Play(name); }
-		public AnimationState PlayQueued(string name) { Play(name); return this[name]; }
 		public bool IsPlaying(string name) { return playing == name && isPlaying; }
 		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
 		public void Rewind() { }
 		public void Rewind(string name) { }
 		public void Sample() { }
-		public void Blend(string name, float weight, float fade) { }
 		public AnimationClip GetClip(string name) { return states.ContainsKey(name) ? states[name].clip : null; }
-		public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
-		public int GetClipCount() { return states.Count; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 	}
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed = 1f;
-		public void SetTrigger(string n) { parameters[n] = true; }
-		public void SetBool(string n, bool v) { parameters[n] = v; }
-		public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && (bool)v; }
 		public void SetFloat(string n, float v) { parameters[n] = v; }
-		public void SetInteger(string n, int v) { parameters[n] = v; }
 		public void Play(string state) { }
 	}
 	public class AudioSource : Behaviour
 	{
+		public bool loop;
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public float time;
 		public void Play() { isPlaying = clip != null; }
@@ -289,20 +256,16 @@ namespace UnityEngine
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
 	}
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
 		public bool loop;
 		public float duration = 1f, startDelay, startLifetime = 1f, startSpeed, startSize = 1f, playbackSpeed = 1f;
-		public Color startColor = Color.white;
-		public bool enableEmission = true;
 		public void Play() { isPlaying = true; }
 		public void Play(bool withChildren) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
 		public bool IsAlive() { return isPlaying; }
 		public bool IsAlive(bool withChildren) { return isPlaying; }
 	}
@@ -314,15 +277,11 @@ namespace UnityEngine
 		public bool updateRotation = true, autoBraking = true, isStopped;
 		public Vector3 destination { get; set; }
 		public bool hasPath { get; private set; }
-		public bool pathPending { get { return false; } }
-		public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; } }
 		public Vector3 velocity { get; set; }
 		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; isStopped = false; return true; }
 		public void Stop() { isStopped = true; }
 		public void Stop(bool stopUpdates) { isStopped = true; }
-		public void Resume() { isStopped = false; }
 		public void ResetPath() { hasPath = false; }
-		public bool Warp(Vector3 p) { transform.position = p; return true; }
 		void Update()
 		{
 			if (!hasPath || isStopped) return;
@@ -344,15 +303,12 @@ namespace UnityEngine
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 	/// <summary>No keys or touches unless the host gives them (Input.HoldKey for one frame).</summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		public static readonly List<Touch> touches = new List<Touch>();
-		public static Vector3 mousePosition { get; set; }
-		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
 		/// <summary>The host holds this key for the next frame.</summary>
@@ -360,13 +316,9 @@ namespace UnityEngine
 		internal static void EndFrame() { down.Clear(); }
 		internal static void Reset() { down.Clear(); touches.Clear(); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
 		public static bool GetKey(KeyCode k) { return down.Contains(k); }
 		public static bool GetMouseButton(int b) { return false; }
-		public static bool GetMouseButtonDown(int b) { return false; }
-		public static bool GetMouseButtonUp(int b) { return false; }
 		public static float GetAxis(string axis) { return 0f; }
-		public static bool GetButtonDown(string b) { return false; }
 	}
 
 	public enum TouchScreenKeyboardType { Default = 0 }
@@ -377,7 +329,6 @@ namespace UnityEngine
 		public string text;
 		public bool active;
 		public bool done { get; private set; }
-		public bool wasCanceled { get; private set; }
 		public static bool visible { get { return open != null && open.active; } }
 		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default); }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type)
@@ -419,7 +370,6 @@ namespace UnityEngine
 		public static Color color { get; set; }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawWireSphere(Vector3 c, float r) { }
-		public static void DrawSphere(Vector3 c, float r) { }
 	}
 
 	public class Projector : Behaviour { public Material material; }

@@ -41,13 +41,10 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception e) { Write("Exception: " + e); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
@@ -61,25 +58,17 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; }
 		public static string version { get; set; } = "1.0";
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		/// <summary>Setting PERSISTENT_DATA_PATH; default the folder "persistent" in the working directory.</summary>
 		public static string persistentDataPath
 		{
 			get { return Path.GetFullPath(Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") ?? "persistent"); }
 		}
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static bool runInBackground { get; set; }
 		public static string loadedLevelName { get { return Engine.LoadedScene; } }
-		public static int loadedLevel { get { return Engine.LoadedSceneIndex; } }
-		public static bool isLoadingLevel { get { return false; } }
 		/// <summary>Set by Quit; the host stops when it sees it.</summary>
 		public static bool quitRequested { get; private set; }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-		public static void LoadLevel(int index) { Engine.RequestLoad(Engine.Scenes.Keys.ElementAt(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
 		public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
 		public static void Quit()
@@ -99,9 +88,7 @@ namespace UnityEngine
 		public static int height { get; set; } = 720;
 		public static float dpi { get { return 320f; } }
 		public static int sleepTimeout { get; set; }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 	}
-	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, LandscapeRight = 4 }
 
 	public static class SystemInfo
 	{
@@ -132,8 +119,6 @@ namespace UnityEngine
 		internal static void Reload() { values = null; }
 		static void Set(string key, object v) { Values[key] = JsonSerializer.SerializeToElement(v); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
@@ -241,7 +226,6 @@ namespace UnityEngine
 		{
 			return Engine.AllObjects().SelectMany(g => g.components.Cast<Object>().Prepend(g)).OfType<T>().Where(o => Object.Alive(o)).ToArray();
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	/// <summary>
@@ -295,18 +279,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
-	}
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName); }
-		public static void LoadScene(int index) { Application.LoadLevel(index); }
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.RequestLoad(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.LoadedScene, buildIndex = Engine.LoadedSceneIndex }; }
 	}
 }
