@@ -26,6 +26,14 @@ _Initialize: SimpleInitialize
 		Engine.Scenes["LoadScene"] = @"
 _Loader: SimpleLoader
   SimpleLoader.dailyCDN = prefab DAILY_CDN
+  SimpleLoader.versionUpdatePanel = _Loader/versionUpdatePanel
+  SimpleLoader.serverCheckPanel = _Loader/serverCheckPanel
+  SimpleLoader.blockUserPanel = _Loader/blockUserPanel
+  SimpleLoader.crackUserPanel = _Loader/crackUserPanel
+  versionUpdatePanel [off]: UIPanel
+  serverCheckPanel [off]: UIPanel
+  blockUserPanel [off]: UIPanel
+  crackUserPanel [off]: UIPanel
 ";
 		Engine.Scenes["Tutorial"] = Tutorial();
 		RegisterMenu();

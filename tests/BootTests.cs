@@ -7,10 +7,21 @@ public class BootTests : GameTest
 {
 	static SimpleLoader Loader { get { return UnityEngine.Object.FindObjectOfType<SimpleLoader>(); } }
 
+	/// <summary>Of the loader's four panels, only the given one is shown (null: none is).</summary>
+	static void OnlyShown(UIPanel shown)
+	{
+		SimpleLoader l = Loader;
+		foreach (UIPanel p in new[] { l.versionUpdatePanel, l.serverCheckPanel, l.blockUserPanel, l.crackUserPanel })
+			Assert.Equal(p == shown, p.gameObject.activeSelf);
+	}
+
 	[Fact]
 	public void FirstStartGoesToTutorialAndASavedGameToTheMenu()
 	{
-		Boot();
+		Boot(2f);
+		Assert.Equal("LoadScene", Application.loadedLevelName);
+		OnlyShown(null);
+		Engine.Run(10f);
 		Assert.Equal("Tutorial", Application.loadedLevelName);
 		Assert.True(Singleton<DataManager>.Instance.startMode);
 		Quit();
@@ -28,7 +39,7 @@ public class BootTests : GameTest
 		SaveGame(data => data.gameData.userGameData.userName = "BlockedUser");
 		Boot();
 		Assert.Equal("LoadScene", Application.loadedLevelName);
-		Assert.True(Loader.blockUserPanel.gameObject.activeSelf);
+		OnlyShown(Loader.blockUserPanel);
 	}
 
 	[Fact]
@@ -42,7 +53,7 @@ public class BootTests : GameTest
 		Environment.SetEnvironmentVariable("CDN_PATH", cdn);
 		Boot();
 		Assert.Equal("LoadScene", Application.loadedLevelName);
-		Assert.True(Loader.versionUpdatePanel.gameObject.activeSelf);
+		OnlyShown(Loader.versionUpdatePanel);
 	}
 
 	[Fact]
@@ -52,7 +63,7 @@ public class BootTests : GameTest
 		Environment.SetEnvironmentVariable("DEVICE_PACKAGES", "com.dimonvideo.luckypatcher");
 		Boot();
 		Assert.Equal("LoadScene", Application.loadedLevelName);
-		Assert.True(Loader.crackUserPanel.gameObject.activeSelf);
+		OnlyShown(Loader.crackUserPanel);
 	}
 
 	[Fact]
