@@ -70,6 +70,13 @@ _MainManager: MainManager OptionManager UnityAdsManager
     ShopManager.mainCam = Camera_Main
     ShopManager.playerCam = Camera_Player
     ShopManager.weaponCam = Camera_Shop
+    ShopManager.infoWeapon.obj = Panel_Shop/Info_Weapon
+    ShopManager.infoDefense.obj = Panel_Shop/Info_Defense
+    ShopManager.infoSkin.obj = Panel_Shop/Info_Skin
+    ShopManager.infoConsume.obj = Panel_Shop/Info_Consume
+    ShopManager.defenseSpecialOption = Panel_Shop/Info_Defense/Label_SpecialOption
+    ShopManager.defenseSpecialOptionDesc = Panel_Shop/Info_Defense/Label_SpecialOptionDesc
+    ShopManager.popupBuyItem.obj = Panel_Shop/Popup_BuyItem
   Inventory: InventoryManager
     InventoryManager.itemTypeButtons = Panel_Inventory/Tabs/Button_Weapon, Panel_Inventory/Tabs/Button_Defense, Panel_Inventory/Tabs/Button_Skin, Panel_Inventory/Tabs/Button_Consume
     InventoryManager.itemGrid = Panel_Inventory/ItemList/Grid
@@ -292,6 +299,13 @@ Panel_Shop [off]:
       Sprite_icon: UISprite
   ItemList: UIScrollView SpringPanel
     Grid: UIGrid
+  Info_Weapon [off]:
+  Info_Defense [off]:
+    Label_SpecialOption: UILabel
+    Label_SpecialOptionDesc: UILabel
+  Info_Skin [off]:
+  Info_Consume [off]:
+  Popup_BuyItem [off]:
 Panel_Inventory [off]:
   Anchor - Top:
     Button_Back: UIButton AndroidKeyButton

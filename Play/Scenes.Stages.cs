@@ -81,6 +81,19 @@ _GameManager: GameManager OptionManager AudioSource
   GameManager.panelUserCrossHair.panel = Panel_CrossHair
   GameManager.panelUserCrossHair.scope = Panel_CrossHair/Panel_Scope
   GameManager.panelWarning.prefab = [3]
+  GameManager.panelEffect.headshot_spr = Effect_HeadShot
+  GameManager.panelEffect.kill_spr = Effect_Kill
+  OptionManager.sliderSensitivity = Option_InGame/Slider_Sensitivity
+  OptionManager.buttonAutoFire = Option_InGame/Button_AutoFire
+  OptionManager.toggleLeftControl = Option_InGame/Toggle_LeftControl
+  OptionManager.toggleInvertCam = Option_InGame/Toggle_InvertCam
+  OptionManager.sliderSFX = Option_InGame/Slider_SFX
+  OptionManager.sliderBGM = Option_InGame/Slider_BGM
+  OptionManager.labelLanguage = Option_InGame/Label_Language
+  OptionManager.toggleShowBlood = Option_InGame/Toggle_ShowBlood
+  OptionManager.toggleShowDamage = Option_InGame/Toggle_ShowDamage
+  OptionManager.buttonAutoGrenade = Option_InGame/Button_AutoGrenade
+  OptionManager.buttonAutoHeal = Option_InGame/Button_AutoHeal
 Panel_MissionType [off]:
 Panel_UserInfo [off]:
 Panel_UserControl [off]:
@@ -95,6 +108,21 @@ Panel_Pause [off]:
 Panel_Option [off]:
   Anchor - Center:
     Option_InGame:
+      Slider_Sensitivity: UISlider
+      Button_AutoFire: UIButtonLeftControl
+        UIButtonLeftControl.label = Option_InGame/Button_AutoFire/Label
+        Label: UILabel
+      Toggle_LeftControl: UIToggle
+      Toggle_InvertCam: UIToggle
+      Slider_SFX: UISlider
+      Slider_BGM: UISlider
+      Label_Language: UILabel
+      Toggle_ShowBlood: UIToggle
+      Toggle_ShowDamage: UIToggle
+      Button_AutoGrenade: AutoUseGrenadeButton
+      Button_AutoHeal: AutoUserHealButton
+Effect_HeadShot [off]: UISprite
+Effect_Kill [off]: UISprite
 Panel_Result [off]:
 HUDRootHealthBar: HUDRootHealthBar
 HUDRootPlayerName: HUDRootPlayerName

@@ -139,13 +139,28 @@ namespace UnityEngine
 				}
 				else if (v != null && PlainClass(f.FieldType))
 				{
-					Transform group = parent.Find(f.Name);
-					if (group == null) group = Engine.Placeholder(f.Name, typeof(GameObject), parent).transform;
+					// A member's widgets sit inside its panel (its panel or obj) where the scene gives one.
+					Transform holder = Holder(v) ?? parent;
+					Transform group = holder.Find(f.Name);
+					if (group == null) group = Engine.Placeholder(f.Name, typeof(GameObject), holder).transform;
 					Placeholders(v, group, declared, depth + 1);
 					// A member with nothing to stand in for leaves no object (it would count as a child).
 					if (group.childCount == 0 && group.gameObject.placeholder) Engine.DestroyNow(group.gameObject);
 				}
 			}
+		}
+
+		/// <summary>The object a member's panel or obj field names, if the scene set it (not a placeholder).</summary>
+		static Transform Holder(object member)
+		{
+			foreach (string name in new[] { "panel", "obj" })
+			{
+				FieldInfo f = Field(member.GetType(), name);
+				object v = f == null ? null : f.GetValue(member);
+				GameObject g = v is Component && Object.Alive((Component)v) ? ((Component)v).gameObject : v as GameObject;
+				if (Object.Alive(g) && !g.placeholder) return g.transform;
+			}
+			return null;
 		}
 
 		internal static Object PlaceholderFor(Type type, string name, Transform parent, List<Component> declared, int depth)
