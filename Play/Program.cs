@@ -76,6 +76,10 @@ static class Program
 			if (g.name.StartsWith("Panel") || g.name.StartsWith("Popup")) Console.WriteLine("panel " + g.name);
 		foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())
 			if (!string.IsNullOrEmpty(l.text)) Console.WriteLine("label " + l.name + ": " + l.text);
+		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+			if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text " + t.name + ": " + t.text);
+		foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+			if (a.isPlaying) Console.WriteLine("sound " + a.clip.name + ": volume " + a.volume);
 	}
 
 	static void Call(string typeName, string method, string[] args)

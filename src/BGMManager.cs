@@ -36,7 +36,15 @@ public class BGMManager : Singleton<BGMManager>
 	public void FadeIn()
 	{
 		StopAllCoroutines();
-		StartCoroutine(Fade(0f, 1f));
+		StartCoroutine(Fade(0f, Singleton<DataManager>.Instance.gameOption.volumeBGM));
+	}
+
+	/// <summary>
+	/// Sets the playing track's volume at once (the BGM slider in Options).
+	/// </summary>
+	public void SetVolume(float volume)
+	{
+		Source.volume = volume;
 	}
 
 	/// <summary>
@@ -56,7 +64,7 @@ public class BGMManager : Singleton<BGMManager>
 	{
 		yield return StartCoroutine(Fade(Source.volume, 0f));
 		Play(to);
-		yield return StartCoroutine(Fade(0f, 1f));
+		yield return StartCoroutine(Fade(0f, Singleton<DataManager>.Instance.gameOption.volumeBGM));
 	}
 
 	IEnumerator Fade(float from, float to)

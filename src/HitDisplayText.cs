@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Damage number over a monster: ShowDamage puts the amount on this object's TextMesh, which is
-/// cleared again after a moment.
+/// cleared again after a moment (nothing while the option showDamage is off).
 /// </summary>
 public class HitDisplayText : MonoBehaviour
 {
@@ -12,6 +12,10 @@ public class HitDisplayText : MonoBehaviour
 
 	public void ShowDamage(float damage)
 	{
+		if (!Singleton<DataManager>.Instance.gameOption.showDamage)
+		{
+			return;
+		}
 		if (textMesh == null)
 		{
 			textMesh = GetComponent<TextMesh>();

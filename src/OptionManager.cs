@@ -114,6 +114,7 @@ public class OptionManager : MonoBehaviour {
 		}
 		if(sliderBGM.value != option.volumeBGM) {
 			option.volumeBGM = sliderBGM.value;
+			Singleton<BGMManager>.Instance.SetVolume(option.volumeBGM);
 			changed = true;
 		}
 		if(toggleShowBlood.value != option.showBlood) {

@@ -132,20 +132,38 @@ public class MenuTests : GameTest
 	[Fact]
 	public void OptionChangesAreKeptAndSaved()
 	{
-		Menu(d => { d.gameOption.volumeSFX = 0.5f; d.gameOption.language = "English"; });
+		Menu(d => { d.gameOption.volumeSFX = 0.5f; d.gameOption.volumeBGM = 0.5f; d.gameOption.language = "English"; d.gameData.userStageInfo.openStageEpisode1 = 60; });
+		AudioSource music = Singleton<BGMManager>.Instance.GetComponent<AudioSource>();
+		Assert.Equal(0.5f, music.volume, 4);
 		Main.ShowObject(Obj("Panel_Option"));
 		Obj("Panel_Option/Button_SFXUp").SendMessage("OnPress", true);
+		Obj("Panel_Option/Button_BGMDown").SendMessage("OnPress", true);
 		Obj("Panel_Option/Button_LanguageRight").SendMessage("OnPress", true);
 		Obj("Panel_Option/Button_AutoFire").SendMessage("OnPress", false);
+		Obj("Panel_Option/Toggle_ShowDamage").SendMessage("OnPress", true);
 		Engine.Step(0.05f);
 		Assert.Equal("Korean", Localization.language);
 		Assert.Equal("Korean", Text("Panel_Option/Label_Language"));
+		Assert.Equal(0.49f, music.volume, 4);
 		Quit();
 
 		Boot();
 		Assert.Equal(0.51f, Data.gameOption.volumeSFX, 4);
 		Assert.Equal("Korean", Data.gameOption.language);
 		Assert.False(Data.gameOption.autoFire);
+		Assert.False(Data.gameOption.showDamage);
+		Quit();
+
+		// A hit with the damage numbers off shows no number.
+		StageTests.PlayStage(1);
+		Engine.Run(4);
+		Dog dog = Object.FindObjectOfType<Dog>();
+		float health = dog.monsterData.health;
+		Engine.AimTarget = dog.gameObject;
+		Engine.AimTag = "Body";
+		StageTests.Press("Button_Fire", true);
+		Assert.True(dog.monsterData.health < health);
+		Assert.True(string.IsNullOrEmpty(dog.hitDisplayText.GetComponent<TextMesh>().text));
 	}
 
 	[Fact]

@@ -11,7 +11,7 @@ public class StageTests : GameTest
 	static WorldManager World { get { return UnityEngine.Object.FindObjectOfType<WorldManager>(); } }
 	static DataManager Data { get { return Singleton<DataManager>.Instance; } }
 	static GameObject Obj(string path) { return Engine.Named(path, new List<GameObject>()); }
-	static void Press(string button, bool down) { Obj(button).SendMessage("OnPress", down); Engine.Step(0.05f); }
+	internal static void Press(string button, bool down) { Obj(button).SendMessage("OnPress", down); Engine.Step(0.05f); }
 
 	/// <summary>A saved game (all stages open unless the edit says otherwise) with the world map open.</summary>
 	static void OpenWorld(Action<DataManager> edit)
@@ -22,7 +22,7 @@ public class StageTests : GameTest
 	}
 
 	/// <summary>Picks the stage's button and Start, as the player does, and runs until the stage plays.</summary>
-	static void PlayStage(int stage, Action<DataManager> edit = null)
+	internal static void PlayStage(int stage, Action<DataManager> edit = null)
 	{
 		OpenWorld(edit ?? (d => { }));
 		World.root.Find(stage.ToString()).SendMessage("OnClick");
