@@ -41,7 +41,7 @@ static class Program
 				Named(w[1]).SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				Engine.Step(Frame);
 				break;
-			case "input": Named(w[1]).GetComponent<UIInput>().value = w.Length > 2 ? rest.Substring(w[1].Length + 1) : ""; break;
+			case "input": SetInput(Named(w[1]), w.Length > 2 ? rest.Substring(w[1].Length + 1) : ""); break;
 			case "call": Call(w[1], w[2], w.Skip(3).ToArray()); Engine.Step(Frame); break;
 			case "aim": Engine.AimName = w.Length > 1 ? w[1] : null; Engine.AimTag = w.Length > 2 ? w[2] : null; break;
 			case "enter": Engine.Enter(Named(rest)); Engine.Step(Frame); break;
@@ -51,6 +51,15 @@ static class Program
 			case "keyboard": TouchScreenKeyboard.Type(rest); Engine.Step(Frame); break;
 			default: Console.WriteLine("! unknown command"); break;
 		}
+	}
+
+	/// <summary>Types into a UIInput, or picks one of a UIPopupList's items (its onChange runs).</summary>
+	static void SetInput(GameObject field, string text)
+	{
+		UIPopupList list = field.GetComponents<UIPopupList>().FirstOrDefault();
+		if (list == null) { field.GetComponent<UIInput>().value = text; return; }
+		if (!list.items.Contains(text)) throw new ArgumentException("no item " + text + " in " + field.name + " (" + string.Join(", ", list.items) + ")");
+		list.value = text;
 	}
 
 	/// <summary>The active object of that name, or else an inactive one in the scene.</summary>
@@ -91,7 +100,7 @@ static class Program
 		if (!m.IsStatic && target == null) throw new ArgumentException("no live " + typeName);
 		object[] values = m.GetParameters().Select((p, i) => Arg(p.ParameterType, args[i])).ToArray();
 		object r = m.Invoke(target, values);
-		if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (r != null && r.GetType().IsClass && !(r is string) && !(r is UnityEngine.Object)
+		if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (r != null && r.GetType().IsClass && !(r is string) && !(r is UnityEngine.Object) && r.GetType().GetFields().Length > 0
 			? string.Join(", ", r.GetType().GetFields().Select(f => f.Name + "=" + f.GetValue(r))) : r ?? "null"));
 	}
 

@@ -80,6 +80,7 @@ Panel_CreateRoom [off]:
   List_MaxPlayer: UIPopupList
     UIPopupList.mSelectedItem = 8
   List_GameTime: UIPopupList
+    UIPopupList.items = 5, 10, 15
     UIPopupList.mSelectedItem = 10
   Knife:
     Toggle_Knife: UIToggle
@@ -126,6 +127,8 @@ Panel_LeaderBoard [off]: MultiPlayLeaderBoard
   MultiPlayLeaderBoard.exitbutton = Button_Exit
   Button_Exit [off]: UIButton
     UIButton.onClick = GameManager.UIInteraction(Button_Exit.name)
+  Button_Close: UIButton
+    UIButton.onClick = MultiPlayLeaderBoard.Hide()
 Panel_Chat [off]: MultiPlayChat
   Button_Chat: UIButton
     UIButton.onClick = MultiPlayChat.ShowKeyboard()
@@ -162,9 +165,11 @@ SpawnPointBlueTeam: SpawnPointBlueTeam
   Blue_2:
     Transform.localPosition = 20 0 5
 ");
+		s = s.Replace("Panel_MissionType [off]:\n", "Panel_MissionType [off]:\n  Button_Info [off]: UIButton\n    UIButton.onClick = MultiPlayLeaderBoard.Show()\n");
 		int at = s.IndexOf('\n', s.IndexOf("_GameManager:"));
 		return s.Substring(0, at) + " PhotonView " + select + @"
   GameManager.panelAutoBuy = Panel_AutoBuy
+  GameManager.panelMissionType.btn_info = Panel_MissionType/Button_Info
   GameManager.panelMultiPlaySelect.panel = Panel_MultiPlaySelect
   GameManager.panelMultiPlaySelect.btnStart = Button_Start
   GameManager.panelMultiPlayTeamSelect.panel = Panel_TeamSelect

@@ -271,6 +271,27 @@ public class MultiTests : GameTest, IDisposable
 		NoExceptions();
 	}
 
+	[Fact]
+	public void TheInfoButtonOpensThePlayersBoardMidMatchAndItsCloseHidesIt()
+	{
+		ToLobby();
+		RemoteRoom("Team", 20001, 0, max: 4);
+		Join("Team");
+		Assert.False(Game.panelMissionType.btn_info.activeSelf);
+		Click("Button_Red");
+		Engine.Run(0.5f);
+		Assert.False(Game.panelMultiPlayLeaderBoard.panel.activeSelf);
+
+		Click("Button_Info");
+		Assert.True(Game.panelMultiPlayLeaderBoard.panel.activeSelf);
+		Assert.Equal("PlayerList", Game.panelMultiPlayLeaderBoard.leaderBoard.title.key);
+		Assert.True(Game.onPopup);
+		Click("Button_Close");
+		Assert.False(Game.panelMultiPlayLeaderBoard.panel.activeSelf);
+		Assert.False(Game.onPopup);
+		NoExceptions();
+	}
+
 	/// <summary>Another client's player object, as its Instantiate reaches this client.</summary>
 	static GameObject RemotePlayer(PhotonPlayer owner, Vector3 at)
 	{
