@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Text;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -53,7 +52,6 @@ public class InventoryManager : MonoBehaviour {
 	private Transform curSelectItem;
 	private int upgradeIdx = 0;
 	private List<GameObject> itemList = new List<GameObject>();
-	private StringBuilder sb = new StringBuilder();
 
 	void Awake() {
 		mainManager = GetComponentInParent<MainManager>();
@@ -120,7 +118,7 @@ public class InventoryManager : MonoBehaviour {
 			obj.name = pair.Key.ToString();
 
 			// icon & name
-			obj.transform.FindChild("Texture").GetComponent<UITexture>().mainTexture = LoadIcon(defineItem);
+			obj.transform.FindChild("Texture").GetComponent<UITexture>().mainTexture = ShopManager.LoadIcon(defineItem);
 			obj.transform.FindChild("Label_objName").GetComponent<UILabel>().text = defineItem.objName;
 
 			// skins have no level; only consumables have an amount
@@ -376,7 +374,7 @@ public class InventoryManager : MonoBehaviour {
 		DefineItem item = DBTableManager.Instance.defineItem[upgradeIdx];
 		int level = GetLevel(GetInven(item));
 
-		upgradeTexture.mainTexture = LoadIcon(item);
+		upgradeTexture.mainTexture = ShopManager.LoadIcon(item);
 		upgradeName.text = item.objName;
 		upgradeLevel.text = "+" + level;
 		if(level < GetMaxLevel(upgradeIdx)) {
@@ -483,43 +481,6 @@ public class InventoryManager : MonoBehaviour {
 		if(inven is InvenWeapon) ((InvenWeapon)inven).level = level;
 		if(inven is InvenDefense) ((InvenDefense)inven).level = level;
 		if(inven is InvenConsume) ((InvenConsume)inven).level = level;
-	}
-
-	/// <summary>
-	/// The icon paths are the shop's.
-	/// </summary>
-	private Texture LoadIcon(DefineItem item) {
-		if(item.itemType == 1) {
-			if(item.partType == 1) {
-				sb.Append("icon/Weapon/Primary/icon_");
-			} else if(item.partType == 2) {
-				sb.Append("icon/Weapon/Secondary/icon_");
-			} else if(item.partType == 3) {
-				sb.Append("icon/Weapon/Melee/icon_");
-			}
-		} else if(item.itemType == 2) {
-			if(item.partType == 101) {
-				sb.Append("icon/Defense/Head/icon_");
-			} else if(item.partType == 102) {
-				sb.Append("icon/Defense/Face/icon_");
-			} else if(item.partType == 103) {
-				sb.Append("icon/Defense/Back/icon_");
-			} else if(item.partType == 104) {
-				sb.Append("icon/Defense/Foot/icon_");
-			}
-		} else if(item.itemType == 3) {
-			sb.Append("icon/Skin/icon_");
-		} else if(item.itemType == 4) {
-			if(item.partType == 201) {
-				sb.Append("icon/Consume/Bomb/icon_");
-			} else if(item.partType == 206) {
-				sb.Append("icon/Consume/Medical/icon_");
-			}
-		}
-		sb.Append(item.objName);
-		Texture tex = Resources.Load(sb.ToString()) as Texture;
-		sb.Length = 0;
-		return tex;
 	}
 
 	#endregion

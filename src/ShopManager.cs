@@ -100,17 +100,10 @@ public class ShopManager : MonoBehaviour {
 	private Transform buyIdxTransform;
 
 	/// <summary>
-	/// Opens the purchase popup for the row whose button was pressed. The row's GameObject name is
-	/// its item code, set when the list is built, so int.Parse fails on any row not named that way.
-	/// Selecting the row first also refreshes the preview and the info panel.
+	/// The item's icon (the inventory shows the same ones).
 	/// </summary>
-	public void OnBuyItem(Transform button) {
-		OnSelectItem(button);
-		int idx = int.Parse(button.name);
-		buyIdx = idx;
-		buyIdxTransform = button;
-		DefineItem item = DBTableManager.Instance.defineItem[idx];
-
+	public static Texture LoadIcon(DefineItem item) {
+		StringBuilder sb = new StringBuilder();
 		if(item.itemType == 1) {
 			if(item.partType == 1) {
 				sb.Append("icon/Weapon/Primary/icon_");
@@ -140,9 +133,22 @@ public class ShopManager : MonoBehaviour {
 		}
 
 		sb.Append(item.objName);
-		Texture tex = Resources.Load(sb.ToString()) as Texture;
-		popupBuyItem.objTexture.mainTexture = tex;
-		sb.Length = 0;
+		return Resources.Load(sb.ToString()) as Texture;
+	}
+
+	/// <summary>
+	/// Opens the purchase popup for the row whose button was pressed. The row's GameObject name is
+	/// its item code, set when the list is built, so int.Parse fails on any row not named that way.
+	/// Selecting the row first also refreshes the preview and the info panel.
+	/// </summary>
+	public void OnBuyItem(Transform button) {
+		OnSelectItem(button);
+		int idx = int.Parse(button.name);
+		buyIdx = idx;
+		buyIdxTransform = button;
+		DefineItem item = DBTableManager.Instance.defineItem[idx];
+
+		popupBuyItem.objTexture.mainTexture = LoadIcon(item);
 		
 		if(item.itemType == 4) {
 			popupBuyItem.amount.gameObject.SetActive(true);
