@@ -32,6 +32,7 @@ public class AndroidNative
 	public static void Destroy()
 	{
 		obj.Dispose();
+		obj = null;
 	}
 	#endregion
 	private static string signature = null;

@@ -55,16 +55,16 @@ public class CountryInfo : MonoBehaviour {
 		UISpriteData sprite = countryAtlas.GetSprite(sprite_name);
 
 		// Converts the atlas pixel rect to 0–1 UVs and flips y, because NGUI counts sprite y from
-		// the top. For example, on a 512 px high texture, y = 0 gives a v of 1.
-		Rect uv_rect = new Rect((float)sprite.x / countryAtlas.texture.width, ((float)countryAtlas.texture.height - sprite.y) / countryAtlas.texture.height,
+		// the top. For example, on a 512 px high texture, a 32 px sprite at y = 0 spans v 0.9375 to 1.
+		Rect uv_rect = new Rect((float)sprite.x / countryAtlas.texture.width, ((float)countryAtlas.texture.height - sprite.y - sprite.height) / countryAtlas.texture.height,
 			(float)sprite.width / countryAtlas.texture.width, (float)sprite.height / countryAtlas.texture.height);
 
 		// These UVs follow the same corner order as the four vertices built in CreateCountryIcon.
 		Vector2[] uvs = new Vector2[] {
-			new Vector2(uv_rect.xMin, uv_rect.yMin),
-			new Vector2(uv_rect.xMax, uv_rect.yMin),
+			new Vector2(uv_rect.xMin, uv_rect.yMax),
 			new Vector2(uv_rect.xMax, uv_rect.yMax),
-			new Vector2(uv_rect.xMin, uv_rect.yMax)
+			new Vector2(uv_rect.xMax, uv_rect.yMin),
+			new Vector2(uv_rect.xMin, uv_rect.yMin)
 		};
 
 		Mesh mesh = countryIcon.GetComponent<MeshFilter>().mesh;

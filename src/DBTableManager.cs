@@ -801,6 +801,7 @@ idx++;
 			if (refItemOption.ContainsKey(optionIdx) == false)
 			{
 				Debug.LogError("refItemOption Index error: " + optionIdx);
+				continue;
 			}
 
 			// The option is stored under its type rather than its index. Callers therefore find an

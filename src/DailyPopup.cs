@@ -61,10 +61,8 @@ public class DailyPopup : MonoBehaviour {
             // full day. Its stamp stays hidden here and is shown by Close.
             if (nLastDailyCount + 1 == i + 1 && fLastDailyDayTime >= 1.0f)
             {
-                // Progress is written when the popup opens. The items are granted only later, in
-                // Close.
-                PlayerPrefs.SetInt("DailyCount_" + strDailyTime, nLastDailyCount + 1);
-                PlayerPrefs.SetString("LastDailyTime_" + strDailyTime, NowTime.ToString("yyyy-MM-dd"));
+                // Progress is written in Close, with the items, so a day left unclaimed stays
+                // claimable.
                 rewardButton = buttons[i];
             }
             else if (nLastDailyCount >= i + 1)
@@ -140,6 +138,8 @@ public class DailyPopup : MonoBehaviour {
                     break;
             }
 
+            PlayerPrefs.SetInt("DailyCount_" + strDailyTime, nLastDailyCount + 1);
+            PlayerPrefs.SetString("LastDailyTime_" + strDailyTime, NowTime.ToString("yyyy-MM-dd"));
             Singleton<DataManager>.Instance.SaveData();
 
             if (PlayerPrefs.GetString("Language", "English").Equals("Korean"))

@@ -236,10 +236,10 @@ public class DataManager : Singleton<DataManager>
             case SystemLanguage.Arabic: return "SA";
             case SystemLanguage.Basque: return "US";
             case SystemLanguage.Belarusian: return "BY";
-            case SystemLanguage.Bulgarian: return "BJ";
+            case SystemLanguage.Bulgarian: return "BG";
             case SystemLanguage.Catalan: return "ES";
             case SystemLanguage.Chinese: return "CN";
-            case SystemLanguage.Czech: return "HK";
+            case SystemLanguage.Czech: return "CZ";
             case SystemLanguage.Danish: return "DK";
             case SystemLanguage.Dutch: return "BE";
             case SystemLanguage.English: return "US";

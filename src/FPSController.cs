@@ -342,7 +342,7 @@ public class FPSController : MonoBehaviour
 		
 		// Slerp by half each frame smooths the turn toward the accumulated target.
 		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, originalRotation + rotationX, 0), 0.5f);
-		PlayerCam.localRotation = Quaternion.Slerp(PlayerCam.localRotation, Quaternion.Euler(PlayerCam.localRotation.x - rotationY, 0, 0), 0.5f);
+		PlayerCam.localRotation = Quaternion.Slerp(PlayerCam.localRotation, Quaternion.Euler(-rotationY, 0, 0), 0.5f);
 		WeaponRoot.localRotation = PlayerCam.localRotation;
 	}
 
@@ -395,8 +395,8 @@ public class FPSController : MonoBehaviour
 			moveDirection.y = downValue;
 		}
 
-		// Moves with smoothDeltaTime while gravity uses fixedDeltaTime.
-		controller.Move(moveDirection * Time.smoothDeltaTime);
+		// Moves and falls by fixedDeltaTime, so the speed holds at any frame rate.
+		controller.Move(moveDirection * Time.fixedDeltaTime);
 
 		if(!controller.isGrounded)
 		{
@@ -464,6 +464,10 @@ public class FPSController : MonoBehaviour
 					}
                 }
             }
+			else if (isFiring)
+			{
+				isFiring = false;
+			}
 		}
 		else
 		{

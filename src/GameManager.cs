@@ -1405,7 +1405,7 @@ public class GameManager : Singleton<GameManager>
                 GameObject go2 = new GameObject("_FieldItemSpawner");
                 go2.transform.parent = this.transform;
 
-                fieldItemSpawner = go.AddComponent<FieldItemSpawner>();
+                fieldItemSpawner = go2.AddComponent<FieldItemSpawner>();
                 fieldItemSpawner.Initialize();
             }
         }
@@ -2070,10 +2070,10 @@ public class GameManager : Singleton<GameManager>
             }
 
             // With no stock, a grenade costs 150 gold and is added to the stock the throw uses. The
-            // throw is refused when gold is under 150 while AutoGrenadeUse (default 1) is on.
+            // throw is refused when gold is under 150 or AutoGrenadeUse (default 1) is off.
             if (amount <= 0)
             {
-                if ((int)Singleton<DataManager>.Instance.gameDataACT.gold < 150 && PlayerPrefs.GetInt("AutoGrenadeUse", 1) == 1)
+                if ((int)Singleton<DataManager>.Instance.gameDataACT.gold < 150 || PlayerPrefs.GetInt("AutoGrenadeUse", 1) != 1)
                 {
                     return;
                 }
@@ -2108,7 +2108,7 @@ public class GameManager : Singleton<GameManager>
             // Medkit follows the same rule at 100 gold with the AutoHealUse preference.
             if (amount <= 0)
             {
-                if ((int)Singleton<DataManager>.Instance.gameDataACT.gold < 100 && PlayerPrefs.GetInt("AutoHealUse", 1) == 1)
+                if ((int)Singleton<DataManager>.Instance.gameDataACT.gold < 100 || PlayerPrefs.GetInt("AutoHealUse", 1) != 1)
                 {
                     return;
                 }

@@ -81,14 +81,17 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
     public void Login(DelegateAuthResult result)
     {
-        // When already signed in the callback is never invoked, so callers waiting on it get no
-        // answer.
+        // When already signed in the callback answers success at once.
         if (false == Social.localUser.authenticated)
         {
             Social.localUser.Authenticate((bool success) =>
             {
                 if (result != null) result(success);
             });
+        }
+        else if (result != null)
+        {
+            result(true);
         }
     }
 
@@ -198,8 +201,8 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
         string filename = "pixel_arms"; //디폴트 파일 사용
         ISavedGameClient savedGames = PlayGamesPlatform.Instance.SavedGame; //안드로이드단
-        // Save and load share one slot name and resolve conflicts by the longest played time.
-        savedGames.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, OnSavedGameOpenedToSave);
+        // Save and load share one slot name and resolve conflicts by keeping the latest save.
+        savedGames.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseMostRecentlySaved, OnSavedGameOpenedToSave);
 
         return true;
     }
@@ -214,8 +217,8 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
         ISavedGameClient savedGames = PlayGamesPlatform.Instance.SavedGame;
         SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
-        // Played time is set to the current time of day, so it ranges from zero to under 24 hours
-        // and feeds the longest-playtime conflict rule.
+        // Played time is set to the current time of day, so it ranges from zero to under 24 hours;
+        // conflicts are resolved by save time, not by it.
         builder = builder
             .WithUpdatedPlayedTime(System.DateTime.Now.TimeOfDay)
             .WithUpdatedDescription("Saved game at " + System.DateTime.Now);
@@ -241,7 +244,7 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 
         string filename = "pixel_arms"; //디폴트 파일 사용
         ISavedGameClient savedGames = PlayGamesPlatform.Instance.SavedGame; //안드로이드단
-        savedGames.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, OnSavedGameOpenedToLoad);
+        savedGames.OpenWithAutomaticConflictResolution(filename, DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseMostRecentlySaved, OnSavedGameOpenedToLoad);
 
         return true;
     }

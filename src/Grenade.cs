@@ -56,10 +56,9 @@ public class Grenade : Consume {
     {
         yield return new WaitForSeconds(anim.GetClip("Use").length);
 
-        Singleton<GameManager>.Instance.controller.FPSTouch.WindowBombBtnRelease = false;
-        
         if (gameObject.GetPhotonView().isMine)
         {
+            Singleton<GameManager>.Instance.controller.FPSTouch.WindowBombBtnRelease = false;
             Singleton<GameManager>.Instance.controller.SetHandType(this);
         }
         else

@@ -32,7 +32,9 @@ public class Health : MonoBehaviour
     void OnEnable()
     {
         if (!regenerate) return;
-        // This runs each time damage re-enables the component.
+        // This runs each time damage re-enables the component; a loop still waiting out its last
+        // tick is stopped first, so only one regenerates.
+        StopAllCoroutines();
         StartCoroutine(Regenerate());
     }
 

@@ -18,6 +18,7 @@ public class HelperMessage : MonoBehaviour
 
     public void Hide()
     {
+        StopCoroutine("Duration");
         this.obj.SetActive(false);
     }
 

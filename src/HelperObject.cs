@@ -21,6 +21,7 @@ public class HelperObject : MonoBehaviour {
     }
     public void Hide()
     {
+        StopCoroutine("Duration");
         obj[showIdx].SetActive(false);
         root.SetActive(false);
     }

@@ -41,6 +41,10 @@ public class LoginManager : MonoBehaviour
 
 			signUpTask.ContinueWith(task =>
 			{
+				if (task.IsFaulted || task.IsCanceled)
+				{
+					Debug.Log("SignUp failed");
+				}
 			});
 		}
 	}
@@ -53,6 +57,7 @@ public class LoginManager : MonoBehaviour
 			if (task.IsFaulted || task.IsCanceled)
 			{
 				Debug.Log("failtd");
+				if (task.IsFaulted)
 				foreach (var e in task.Exception.InnerExceptions)
 				{
 					// The cast assumes every inner exception is a ParseException; any other type

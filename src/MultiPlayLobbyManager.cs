@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using ExitGames.Client.Photon;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -625,7 +627,7 @@ public class MultiPlayLobbyManager : MonoBehaviour
 		}
 		else
 		{
-			this.roomProperties["pw"] = this.panelCreateRoom.password.value;
+			this.roomProperties["pw"] = MultiPlayLobbyManager.PasswordHash(this.panelCreateRoom.password.value);
 		}
 		RoomOptions options = new RoomOptions
 		{
@@ -667,7 +669,7 @@ public class MultiPlayLobbyManager : MonoBehaviour
 		string roomKey = this.panelCustom.selectRoom.GetComponent<RoomPrefab>().RoomKey;
 		string roomPassword = this.panelCustom.selectRoom.GetComponent<RoomPrefab>().RoomPassword;
 		string value = this.panelInputPassword.inputPassword.value;
-		if (roomPassword == value)
+		if (roomPassword == MultiPlayLobbyManager.PasswordHash(value))
 		{
 			this.join = true;
 			PhotonNetwork.JoinRoom(roomKey);
@@ -719,7 +721,7 @@ public class MultiPlayLobbyManager : MonoBehaviour
 	{
 		string roomPassword = this.panelCustom.selectRoom.GetComponent<RoomPrefab>().RoomPassword;
 		string value = this.panelInputPassword.inputPassword.value;
-		if (roomPassword == value)
+		if (roomPassword == MultiPlayLobbyManager.PasswordHash(value))
 		{
 			this.panelInputPassword.buttonJoinRoomPrivate.isEnabled = true;
 			this.panelInputPassword.labelJoinRoom.color = Color.white;
@@ -729,6 +731,16 @@ public class MultiPlayLobbyManager : MonoBehaviour
 			this.panelInputPassword.buttonJoinRoomPrivate.isEnabled = false;
 			this.panelInputPassword.labelJoinRoom.color = Color.gray;
 		}
+	}
+
+	/// <summary>
+	/// The lobby lists a room's password only as this hash, so other players can check what they
+	/// type without reading it.
+	/// </summary>
+	public static string PasswordHash(string password)
+	{
+		byte[] hash = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(password));
+		return BitConverter.ToString(hash).Replace("-", string.Empty);
 	}
 
 	public void UpdateSelectMode()

@@ -64,6 +64,7 @@ public class NonPlayerController : MonoBehaviour {
 
 	void Move(){
 		agent.ResetPath();
+		agent.Resume();
 		agent.SetDestination(test.path[nextIdx].position);
 		anim.Play("Run");
 	}

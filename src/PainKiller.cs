@@ -55,10 +55,9 @@ public class PainKiller : Consume {
     {
         yield return new WaitForSeconds(anim.GetClip("Use").length);
 
-        Singleton<GameManager>.Instance.controller.FPSTouch.WindowMedicalBtnRelease = false;
-        
         if (gameObject.GetPhotonView().isMine)
         {
+            Singleton<GameManager>.Instance.controller.FPSTouch.WindowMedicalBtnRelease = false;
             Singleton<GameManager>.Instance.controller.SetHandType(this);
         }
         else

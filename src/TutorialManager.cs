@@ -671,8 +671,7 @@ public class TutorialManager : MonoBehaviour
 			Singleton<GameManager>.Instance.panelUserControl.swapMelee.button.gameObject.SetActive(true);
 			Singleton<GameManager>.Instance.panelUserControl.swapGun.button.gameObject.SetActive(true);
 			Singleton<GameManager>.Instance.UpdateSwapGunInfo(Singleton<DataManager>.Instance.gameData.userMountInfo.secondary);
-			// Both panels are filled from the secondary slot.
-			Singleton<GameManager>.Instance.UpdateSwapMeleeInfo(Singleton<DataManager>.Instance.gameData.userMountInfo.secondary);
+			Singleton<GameManager>.Instance.UpdateSwapMeleeInfo(Singleton<DataManager>.Instance.gameData.userMountInfo.melee);
 			// Display-only ammo: 20/20 fills the slider fully (20 / 20 = 1) and shows 100 in
 			// reserve.
 			float bulletMax = 20;

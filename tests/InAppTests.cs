@@ -195,7 +195,12 @@ public class InAppTests : GameTest
 		string daily = Path.Combine(cdn, "daily.csv");
 		File.WriteAllText(daily, File.ReadAllText(daily).Replace("\n1,202612,", "\n1," + DateTime.Now.ToString("yyyyMM") + ","));
 		Environment.SetEnvironmentVariable("CDN_PATH", cdn);
-		MainManager main = Menu(d => d.gameDataACT.gold = 0);
+		Menu(d => d.gameDataACT.gold = 0);
+		// Quitting with the popup open leaves today's reward to claim on the next start.
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<DailyPopup>().rewardButton);
+		Quit();
+		Boot();
+		MainManager main = UnityEngine.Object.FindObjectOfType<MainManager>();
 
 		DailyPopup popup = main.panelReward.GetComponent<DailyPopup>();
 		Assert.True(popup.gameObject.activeSelf);

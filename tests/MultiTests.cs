@@ -149,7 +149,8 @@ public class MultiTests : GameTest, IDisposable
 		Assert.Equal("MyRoom", room.name);
 		Assert.Equal(6, room.maxPlayers);
 		Hashtable p = room.customProperties;
-		Assert.Equal(new object[] { 0, 0, 20001, "secret", true, 5 }, new[] { p["rs"], p["gm"], p["map"], p["pw"], p["knife"], p["t"] });
+		// The lobby lists the password only as its hash.
+		Assert.Equal(new object[] { 0, 0, 20001, MultiPlayLobbyManager.PasswordHash("secret"), true, 5 }, new[] { p["rs"], p["gm"], p["map"], p["pw"], p["knife"], p["t"] });
 		Assert.True(PhotonNetwork.isMasterClient);
 		Engine.Run(12f);
 		Assert.Equal("MultiMap_Factory", Application.loadedLevelName);
@@ -181,7 +182,7 @@ public class MultiTests : GameTest, IDisposable
 	public void APrivateRoomAsksItsPasswordAndRefusesAWrongOne()
 	{
 		ToLobby();
-		RemoteRoom("Locked", 20001, 0, "1234");
+		RemoteRoom("Locked", 20001, 0, MultiPlayLobbyManager.PasswordHash("1234"));
 		Join("Locked");
 		Assert.Null(PhotonNetwork.room);
 		Assert.True(Lobby.panelInputPassword.panel.activeSelf);
@@ -267,7 +268,13 @@ public class MultiTests : GameTest, IDisposable
 		Assert.False(Game.worldCam.activeSelf);
 		CountryInfo plate = Object.FindObjectOfType<CountryInfo>();
 		Assert.Equal("Rookie", plate.GetComponent<TextMesh>().text);
-		Assert.Equal(4, plate.countryIcon.GetComponent<MeshFilter>().mesh.uv.Length);
+		// A flag at x 32, y 64 (from the top), 32 × 16 px of a 256 px atlas: the quad's top corners
+		// take the flag's top edge and the bottom corners its bottom edge.
+		plate.countryAtlas.texture.width = plate.countryAtlas.texture.height = 256;
+		plate.countryAtlas.spriteList.Add(new UISpriteData { name = "KR", x = 32, y = 64, width = 32, height = 16 });
+		plate.SetCountryIcon("KR");
+		Assert.Equal(new[] { new Vector2(0.125f, 0.75f), new Vector2(0.25f, 0.75f), new Vector2(0.25f, 0.6875f), new Vector2(0.125f, 0.6875f) },
+			plate.countryIcon.GetComponent<MeshFilter>().mesh.uv);
 		NoExceptions();
 	}
 

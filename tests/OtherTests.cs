@@ -70,4 +70,15 @@ public class OtherTests : GameTest
 		}
 		finally { Environment.SetEnvironmentVariable("RESOURCES_PATH", null); }
 	}
+
+	class Counted { int count; public Counted() { } public Counted(int count) { this.count = count; } public int Count { get { return count; } } }
+	class NamedCount : Counted { public string name; public NamedCount() { } public NamedCount(int count) : base(count) { } }
+
+	[Fact]
+	public void TheSheetClonerCopiesTheBaseClassesPrivateFieldsToo()
+	{
+		NamedCount copy = UnityQuickSheet.Cloner.DeepCopy(new NamedCount(3) { name = "a" });
+		Assert.Equal(3, copy.Count);
+		Assert.Equal("a", copy.name);
+	}
 }

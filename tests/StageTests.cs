@@ -125,6 +125,20 @@ public class StageTests : GameTest
 		Assert.Equal(15, (int)gun.bulletInMagazine);
 		Assert.Equal(left - spent, (int)gun.bulletLeft);
 
+		// The pad held forward walks 5 × 0.7071 a second at any frame rate.
+		Transform body = Game.player.transform;
+		Input.touches.Add(new Touch { fingerId = 1, position = new Vector2(100f, 100f), phase = TouchPhase.Began });
+		Engine.Step(0.05f);
+		Input.touches[0] = new Touch { fingerId = 1, position = new Vector2(100f, 400f), phase = TouchPhase.Moved };
+		Engine.Step(0.05f);
+		foreach (float frame in new[] { 0.05f, 0.02f })
+		{
+			Vector3 from = body.position;
+			Engine.Run(1f, frame);
+			Assert.Equal(3.54f, Vector3.Distance(from, body.position), 1);
+		}
+		Input.touches.Clear();
+
 		Game.UISwapContol("Swap_Melee");
 		Assert.IsType<Bayonet>(Game.controller.currentWeapon);
 		Assert.False(gun.gameObject.activeSelf);
@@ -171,6 +185,17 @@ public class StageTests : GameTest
 			d.gameDataACT.gold = 1000;
 		});
 		OnHealth h = Game.player.GetComponent<OnHealth>();
+		// With auto-buy off, an item out of stock is refused and costs nothing.
+		PlayerPrefs.SetInt("AutoHealUse", 0);
+		PlayerPrefs.SetInt("AutoGrenadeUse", 0);
+		Data.gameData.userInventory.bomb[0].amount = 0;
+		Game.UISwapContol("Swap_Medical");
+		Game.UISwapContol("Swap_Bomb");
+		Assert.Equal(FPSController.HandType.Secondary, Game.controller.handType);
+		Assert.Equal(1000, (int)Data.gameDataACT.gold);
+		PlayerPrefs.SetInt("AutoHealUse", 1);
+		Data.gameData.userInventory.bomb[0].amount = 1;
+
 		Game.player.GetPhotonView().RPC("OnDamage", PhotonTargets.MasterClient, 60f, null);
 		Game.UISwapContol("Swap_Medical");
 		Assert.Equal(900, (int)Data.gameDataACT.gold);
@@ -240,6 +265,16 @@ public class StageTests : GameTest
 		Vector3 start = npc.transform.position;
 		Engine.Run(2);
 		Assert.NotEqual(start, npc.transform.position);
+		// With the player out of range the escort waits, and walks on once he is back.
+		Transform me = Game.player.transform;
+		me.position = npc.transform.position + new Vector3(100f, 0f, 0f);
+		Engine.Run(0.5f);
+		Vector3 waiting = npc.transform.position;
+		Engine.Run(1);
+		Assert.Equal(waiting, npc.transform.position);
+		me.position = npc.transform.position;
+		Engine.Run(1);
+		Assert.NotEqual(waiting, npc.transform.position);
 		npc.gameObject.GetPhotonView().RPC("OnDamage", PhotonTargets.MasterClient, 1000f, null);
 		Assert.Equal(0f, Game.panelMissionType.missionType3_HealthBar.value);
 		Engine.Run(4);

@@ -67,11 +67,11 @@ namespace UnityQuickSheet
                 // create new instance of the object
                 object clonedObj =
                   Activator.CreateInstance(obj.GetType());
-                // loop through all the fields of the object
-                FieldInfo[] fieldInfos =
-                   type.GetFields(BindingFlags.Public |
-                   BindingFlags.NonPublic | BindingFlags.Instance);
-                foreach (FieldInfo fieldInfo in fieldInfos)
+                // loop through all the fields of the object and of its base classes, whose private
+                // fields only their own type lists
+                for (Type t = type; t != null; t = t.BaseType)
+                foreach (FieldInfo fieldInfo in t.GetFields(BindingFlags.Public |
+                   BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
                     // for each field - recursively call
                     object propertyValue = fieldInfo.GetValue(obj);

@@ -7,7 +7,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
 	public enum SavedGameRequestStatus { Success, AuthenticationError }
 
-	public enum ConflictResolutionStrategy { UseLongestPlaytime }
+	public enum ConflictResolutionStrategy { UseMostRecentlySaved }
 
 	public interface ISavedGameMetadata { }
 

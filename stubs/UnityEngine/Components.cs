@@ -278,8 +278,9 @@ namespace UnityEngine
 		public Vector3 destination { get; set; }
 		public bool hasPath { get; private set; }
 		public Vector3 velocity { get; set; }
-		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; isStopped = false; return true; }
+		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
 		public void Stop() { isStopped = true; }
+		public void Resume() { isStopped = false; }
 		public void Stop(bool stopUpdates) { isStopped = true; }
 		public void ResetPath() { hasPath = false; }
 		void Update()

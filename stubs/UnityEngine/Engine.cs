@@ -296,13 +296,14 @@ namespace UnityEngine
 		}
 
 		// ---------- the frame ----------
-		/// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, OnGUI, end of frame, destroys, scene load.</summary>
+		static float fixedTime;
+		/// <summary>Runs one frame: Start, FixedUpdate (once per fixedDeltaTime of game time passed), Update, coroutines, invokes, LateUpdate, OnGUI, end of frame, destroys, scene load.</summary>
 		public static void Step(float delta)
 		{
 			Time.Advance(delta);
 			foreach (Component c in Live())
 				if (!c.started && c.awoken && ((Behaviour)c).enabled) { c.started = true; Call(c, "Start"); }
-			Each("FixedUpdate");
+			for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime - 1e-5f; fixedTime -= Time.fixedDeltaTime) Each("FixedUpdate");
 			Each("Update");
 			RunCoroutines(false);
 			RunInvokes();
@@ -377,6 +378,7 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Time.Reset();
 			Input.Reset();
+			fixedTime = 0f;
 		}
 
 		/// <summary>
