@@ -194,6 +194,7 @@ public class StageTests : GameTest
 		Assert.Equal(FPSController.HandType.Secondary, Game.controller.handType);
 		Assert.Equal(1000, (int)Data.gameDataACT.gold);
 		PlayerPrefs.SetInt("AutoHealUse", 1);
+		PlayerPrefs.SetInt("AutoGrenadeUse", 1);
 		Data.gameData.userInventory.bomb[0].amount = 1;
 
 		Game.player.GetPhotonView().RPC("OnDamage", PhotonTargets.MasterClient, 60f, null);
